@@ -33,11 +33,11 @@ public class OpHackedFloatSlider : OpFloatSlider
 
                 for (int i = 0; i < LizardCustomizer.menuInput.Count; i++)
                 {
-                    NewLizardsOI.OI.givenValueText.UpdateText(Value);
                     // Each queued wheel step moves the value by multiplier × Increment ×
                     // 10^-_dNum, so with one decimal place and Increment 1 a plain step is 0.1, an
                     // M step 1 and an N step 10; true raises the value, false lowers it.
                     this.SetValueFloat(this.GetValueFloat() + incMult * this.Increment * Mathf.Pow(10, -_dNum) * (menuInput[i]? 1 : -1));
+                    NewLizardsOI.OI.givenValueText.UpdateText(Value);
                 }
 
                 // The queue is cleared once consumed so the same wheel steps are not applied again
@@ -75,8 +75,8 @@ public class OpHackedDragger : OpDragger
 
                 for (int i = 0; i < LizardCustomizer.menuInput.Count; i++)
                 {
-                    NewLizardsOI.OI.givenValueText.UpdateText(Value);
                     this.SetValueInt(this.GetValueInt() + incMult * (menuInput[i]? 1 : -1));
+                    NewLizardsOI.OI.givenValueText.UpdateText(Value);
                 }
 
                 LizardCustomizer.menuInput.Clear();

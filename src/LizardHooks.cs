@@ -213,6 +213,29 @@ namespace LizardCustomizer
             }
         }
         
+        public static void Lizard_ctor(On.Lizard.orig_ctor orig, Lizard self, AbstractCreature abstractCreature, World world)
+        {
+            orig(self, abstractCreature, world);
+            int index = DataManager.IndexOfType(self.Template.type);
+            if (DataManager.configged[index].dontOverride)
+            {
+                return;
+            }
+            // The colour is drawn as the cosmetics tab previews it: hue and lightness varied
+            // around their base values, or the standard colour when variation is off.
+            if (DataManager.configged[index].allowColorVariation)
+            {
+                float hue = LizardCustomizerOI.WrappedVariation(DataManager.configged[index].hueBaseValue, DataManager.configged[index].hueMaxDeviationValue, 0.6f, Random.value, Random.value);
+                float lightness = LizardCustomizerOI.WrappedVariation(DataManager.configged[index].lightnessBaseValue, 0.15f, DataManager.configged[index].lightnessCurve, Random.value, Random.value);
+                self.effectColor = Custom.HSL2RGB(hue, 1f, lightness);
+            }
+            else
+            {
+                self.effectColor = self.lizardParams.standardColor;
+            }
+            self.waterFriction = DataManager.configged[index].waterFriction;
+        }
+        
         public static void Lizard_Update(On.Lizard.orig_Update orig, Lizard self, bool eu)
         {
             int index = DataManager.IndexOfType(self.Template.type);
@@ -562,6 +585,7 @@ namespace LizardCustomizer
                     }
                 }
             }
+            self.noiseTracker.hearingSkill *= DataManager.configged[index].hearingMultiplier;
         }
         
         public static void LizardAI_Update(On.LizardAI.orig_Update orig, LizardAI self)
@@ -596,8 +620,9 @@ namespace LizardCustomizer
 
             if (DataManager.configged[index].hearing)
             {
-                // orig runs first, so this hearing skill overrides whatever it set.
-                self.noiseTracker.hearingSkill = 2f;
+                // orig runs first, so this hearing skill, scaled by the hearing multiplier,
+                // overrides whatever it set.
+                self.noiseTracker.hearingSkill = 2f * DataManager.configged[index].hearingMultiplier;
             }
 
             // Breeds that do not spit by breed are put into the Spit animation by hand whenever
@@ -670,6 +695,22 @@ namespace LizardCustomizer
             return cost;
         }
 
+        public static float LizardAI_IdleSpotScore(On.LizardAI.orig_IdleSpotScore orig, LizardAI self, WorldCoordinate coord)
+        {
+            int index = DataManager.IndexOfType(self.lizard.Template.type);
+            if (DataManager.configged[index].dontOverride)
+            {
+                return orig(self, coord);
+            }
+            // The score is a cost. As in ComfortableIdlePosition, a water tile suits only a
+            // swimming breed; as in TravelPreference, a swimming breed pays 5 for a dry tile.
+            if (self.lizard.room.GetTile(coord).AnyWater) // Options: Swim
+            {
+                return DataManager.configged[index].swim ? orig(self, coord) : float.MaxValue;
+            }
+            return orig(self, coord) + (DataManager.configged[index].swim ? 5f : 0f);
+        }
+
         public static bool LizardAI_ComfortableIdlePosition(On.LizardAI.orig_ComfortableIdlePosition orig, LizardAI self)
         {
             int index = DataManager.IndexOfType(self.lizard.Template.type);
@@ -683,6 +724,22 @@ namespace LizardCustomizer
                 return DataManager.configged[index].swim;
             }
             return self.lizard.room.GetTile(self.lizard.bodyChunks[0].pos + Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[0].pos) * 30f).Terrain != Room.Tile.TerrainType.Solid && (self.lizard.room.GetTilePosition(self.lizard.bodyChunks[0].pos).y == self.lizard.room.GetTilePosition(self.lizard.bodyChunks[2].pos).y || (self.creature.creatureTemplate.type == CreatureTemplate.Type.BlueLizard && self.lizard.room.GetTilePosition(self.lizard.bodyChunks[0].pos).x == self.lizard.room.GetTilePosition(self.lizard.bodyChunks[2].pos).x)); // Blue may also idle vertically, others need to be level
+        }
+        
+        public static float LurkTracker_LurkPosScore(On.LizardAI.LurkTracker.orig_LurkPosScore orig, LizardAI.LurkTracker self, WorldCoordinate testPos)
+        {
+            int index = DataManager.IndexOfType(self.lizard.Template.type);
+            if (DataManager.configged[index].dontOverride)
+            {
+                return orig(self, testPos);
+            }
+            // A swimming breed lurks only in water and any other breed only out of it; 0 marks a
+            // spot that is no use for lurking.
+            if (self.lizard.room.GetTile(testPos).AnyWater != DataManager.configged[index].swim) // Options: Swim
+            {
+                return 0f;
+            }
+            return orig(self, testPos);
         }
         
         public static float LurkTracker_Utility(On.LizardAI.LurkTracker.orig_Utility orig, LizardAI.LurkTracker self)
@@ -779,6 +836,69 @@ namespace LizardCustomizer
                 return; // Cannot receive info on self
             }
             orig(self, packMember, rep);
+        }
+        
+        public static void LizardGraphics_ctor(On.LizardGraphics.orig_ctor orig, LizardGraphics self, PhysicalObject ow)
+        {
+            orig(self, ow);
+            int index = DataManager.IndexOfType(self.lizard.Template.type);
+            if (DataManager.configged[index].dontOverride)
+            {
+                return;
+            }
+            // More than four legs gives a limb for each, in pairs along the body as DrawSprites
+            // draws them, made like the first four; fewer legs keep four limbs, and DrawSprites
+            // hides the ones past the count.
+            if (DataManager.configged[index].legs > 4)
+            {
+                LizardLimb[] limbs = new LizardLimb[DataManager.configged[index].legs];
+                for (int i = 0; i < limbs.Length; i++)
+                {
+                    LizardLimb model = self.limbs[i % 4];
+                    limbs[i] = new LizardLimb(self, self.lizard.bodyChunks[Math.Min(i / 2, 2)], i, model.rad, model.surfaceFriction, model.airFriction, self.lizard.lizardParams.limbSpeed, self.lizard.lizardParams.limbQuickness, i % 2 == 1 ? limbs[i - 1] : null);
+                }
+                self.limbs = limbs;
+            }
+            // A gecko tail is a fat one.
+            if (DataManager.configged[index].geckoTail)
+            {
+                self.iVars.tailFatness *= 1.5f;
+            }
+
+            // The configured cosmetics are added while canAddCosmetic lets them through: each slot
+            // of cosmeticsList, whose names are the cosmetic classes, is tried cosmeticMulti times
+            // at its cosmeticChance, then antennae for antennas and rings for a leaping breed. The
+            // frill pattern names the breed they are made for, as the voice names the breed the
+            // voice is taken from.
+            var cType = self.lizard.Template.type;
+            int pattern = DataManager.IndexOfString(DataManager.configged[index].frillPattern);
+            if (pattern != 100)
+            {
+                self.lizard.Template.type = DataManager.templates[pattern].type;
+            }
+            canAddCosmetic = true;
+            int sprite = self.startOfExtraSprites + self.extraSprites;
+            for (int i = 0; i < DataManager.cosmeticsList.Count; i++)
+            {
+                Type cosmeticType = typeof(LizardCosmetics.Template).Assembly.GetType("LizardCosmetics." + DataManager.cosmeticsList[i].name);
+                for (int j = 0; j < DataManager.configged[index].cosmeticMulti[i]; j++)
+                {
+                    if (Random.value < DataManager.configged[index].cosmeticChance[i])
+                    {
+                        sprite = self.AddCosmetic(sprite, (LizardCosmetics.Template)Activator.CreateInstance(cosmeticType, self, sprite));
+                    }
+                }
+            }
+            if (DataManager.configged[index].antennas)
+            {
+                sprite = self.AddCosmetic(sprite, new LizardCosmetics.Antennae(self, sprite));
+            }
+            if (DataManager.configged[index].leap)
+            {
+                sprite = self.AddCosmetic(sprite, new LizardCosmetics.JumpRings(self, sprite));
+            }
+            canAddCosmetic = false;
+            self.lizard.Template.type = cType;
         }
         
         public static int LizardGraphics_AddCosmetic(On.LizardGraphics.orig_AddCosmetic orig, LizardGraphics self, int spriteIndex, LizardCosmetics.Template cosmetic)
