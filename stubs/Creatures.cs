@@ -189,6 +189,7 @@ public class Lizard : Creature
     public class Animation : ExtEnum<Animation>
     {
         public Animation(string value, bool register = false) : base(value, register) { }
+        static Animation() { }
         public static readonly Animation Standard = new Animation("Standard", true);
         public static readonly Animation Lounge = new Animation("Lounge", true);
         public static readonly Animation PrepareToLounge = new Animation("PrepareToLounge", true);

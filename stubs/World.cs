@@ -36,6 +36,8 @@ public class ExtEnum<T> where T : ExtEnum<T>
 public class SoundID : ExtEnum<SoundID>
 {
     public SoundID(string value, bool register = false) : base(value, register) { }
+    // Registers the values below, in order, before the first value is made.
+    static SoundID() { }
     public static readonly SoundID None = new SoundID("None", true);
     public static readonly SoundID Lizard_Green_Foot_Grab = new SoundID("Lizard_Green_Foot_Grab", true);
     public static readonly SoundID Lizard_Green_Foot_Release = new SoundID("Lizard_Green_Foot_Release", true);
@@ -53,6 +55,7 @@ public class AbstractPhysicalObject
     public class AbstractObjectType : ExtEnum<AbstractObjectType>
     {
         public AbstractObjectType(string value, bool register = false) : base(value, register) { }
+        static AbstractObjectType() { }
         public static readonly AbstractObjectType Creature = new AbstractObjectType("Creature", true);
     }
 }
@@ -121,6 +124,7 @@ public class CreatureTemplate
     public class Type : ExtEnum<Type>
     {
         public Type(string value, bool register = false) : base(value, register) { }
+        static Type() { }
         public static readonly Type Slugcat = new Type("Slugcat", true);
         public static readonly Type LizardTemplate = new Type("LizardTemplate", true);
         public static readonly Type PinkLizard = new Type("PinkLizard", true);
@@ -139,6 +143,7 @@ public class CreatureTemplate
         public class Type : ExtEnum<Type>
         {
             public Type(string value, bool register = false) : base(value, register) { }
+            static Type() { }
             public static readonly Type DoesntTrack = new Type("DoesntTrack", true);
             public static readonly Type Ignores = new Type("Ignores", true);
             public static readonly Type Eats = new Type("Eats", true);
