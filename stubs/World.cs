@@ -333,10 +333,11 @@ public class MultiplayerUnlocks
     private static bool SandboxItemUnlockedBody(MultiplayerUnlocks self, SandboxUnlockID unlockID) => self.unlocked.Contains(unlockID);
 
     public static SandboxUnlockID SandboxUnlockForSymbolData(IconSymbol.IconSymbolData data) => On.MultiplayerUnlocks.SandboxUnlockForSymbolDataHooks.Chain(SandboxUnlockForSymbolDataBody)(data);
-    private static SandboxUnlockID SandboxUnlockForSymbolDataBody(IconSymbol.IconSymbolData data) => new SandboxUnlockID(data.critType.value);
+    // The stand-in keeps no sandbox table: it knows no creature's unlock, nor any unlock's icon.
+    private static SandboxUnlockID SandboxUnlockForSymbolDataBody(IconSymbol.IconSymbolData data) => null;
 
     public static IconSymbol.IconSymbolData SymbolDataForSandboxUnlock(SandboxUnlockID unlockID) => On.MultiplayerUnlocks.SymbolDataForSandboxUnlockHooks.Chain(SymbolDataForSandboxUnlockBody)(unlockID);
-    private static IconSymbol.IconSymbolData SymbolDataForSandboxUnlockBody(SandboxUnlockID unlockID) => new IconSymbol.IconSymbolData(new CreatureTemplate.Type(unlockID.value), AbstractPhysicalObject.AbstractObjectType.Creature, 0);
+    private static IconSymbol.IconSymbolData SymbolDataForSandboxUnlockBody(SandboxUnlockID unlockID) => default(IconSymbol.IconSymbolData);
 }
 
 public class IconSymbol

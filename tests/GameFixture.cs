@@ -15,7 +15,7 @@ using static LizardCustomizer.DataManager;
 /// </summary>
 public class GameFixture
 {
-    public readonly string root, modFolder;
+    public readonly string root, modFolder, startLog;
     public readonly LizardCustomizer.LizardCustomizer plugin;
     public readonly LizardCustomizerOI oi;
     public readonly ProcessManager manager = new ProcessManager();
@@ -37,11 +37,16 @@ public class GameFixture
         ModManager.ActiveMods.Add(new ModManager.Mod { id = "sample", path = Path.Combine(AppContext.BaseDirectory, "SampleMod") });
         ModManager.ActiveMods.Add(new ModManager.Mod { id = "second", path = modFolder });
 
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
         plugin = new LizardCustomizer.LizardCustomizer();
         plugin.Awake();
         new RainWorld().OnModsInit();
         StaticWorld.InitStaticWorld();
         OpenMainMenu();
+        Console.SetOut(console);
+        startLog = log.ToString();
         oi = (LizardCustomizerOI)MachineConnector.registeredOIs["lizardcustomizer"];
         UIelement.Menu = new Menu.Menu(manager);
         oi.Initialize();

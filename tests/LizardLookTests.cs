@@ -122,7 +122,8 @@ public class LizardLookTests
             Assert.False(sprites[g.SpriteHeadEnd - 1].isVisible);
             Assert.Equal(0.55f, sprites[g.SpriteHeadStart].anchorY);
             Assert.NotEmpty((sprites[g.SpriteTongueStart] as TriangleMesh).verticeColors);
-            Assert.Same(white.camera.container, sprites[0].container);
+            // Only the final sprites are in the container, none of those swapped out.
+            Assert.Equal(sprites.Length, white.camera.container.children.Count);
 
             g.Update();
             g.DrawSprites(white.sLeaser, white.camera, 1f, Vector2.zero);
@@ -181,9 +182,20 @@ public class LizardLookTests
                 c.standardColorR = 0f; c.standardColorG = 1f; c.standardColorB = 1f;
                 c.cosmeticMulti[9] = 1; c.cosmeticChance[9] = 1f;
                 c.cosmeticMulti[11] = 1; c.cosmeticChance[11] = 1f;
+                c.cosmeticMulti[2] = 1; c.cosmeticChance[2] = 1f;
+                c.cosmeticMulti[5] = 1; c.cosmeticChance[5] = 1f;
+                c.cosmeticMulti[10] = 1; c.cosmeticChance[10] = 1f;
             });
             GameFixture.Realized cyan = game.Realize("CyanLizard");
-            cyan.graphics.DrawSprites(cyan.sLeaser, cyan.camera, 1f, Vector2.zero);
+            cyan.graphics.Update();
+            Vector2 camPos = new Vector2(5f, 5f);
+            cyan.graphics.DrawSprites(cyan.sLeaser, cyan.camera, 1f, camPos);
+            LizardCosmetics.LongHeadScales scales = cyan.graphics.cosmetics.OfType<LizardCosmetics.LongHeadScales>().Single();
+            Assert.Equal(scales.GetBackPos(0, 1f, true).outerPos.x - camPos.x, cyan.sLeaser.sprites[scales.startSprite].x);
+            LizardCosmetics.SpineSpikes spikes = cyan.graphics.cosmetics.OfType<LizardCosmetics.SpineSpikes>().Single();
+            Assert.Equal(new Color(0f, 1f, 1f), cyan.sLeaser.sprites[spikes.startSprite].color);
+            LizardCosmetics.WingScales wings = cyan.graphics.cosmetics.OfType<LizardCosmetics.WingScales>().Single();
+            Assert.Equal(new Color(0f, 1f, 1f), cyan.sLeaser.sprites[wings.ScaleSprite(1, 1)].color);
             LizardCosmetics.JumpRings rings = cyan.graphics.cosmetics.OfType<LizardCosmetics.JumpRings>().Single();
             Assert.Equal(new Color(0f, 1f, 1f), cyan.sLeaser.sprites[rings.RingSprite(1, 0, 1)].color);
             Assert.Equal(LizardCosmetics.Template.SpritesOverlap.BehindHead, cyan.graphics.cosmetics.OfType<LizardCosmetics.Whiskers>().Single().spritesOverlap);

@@ -37,6 +37,10 @@ public class NewLizardTests
         Assert.Equal(moss.unlockID, MultiplayerUnlocks.SandboxUnlockForSymbolData(icon));
         Assert.Equal("LCMossLizardIcon", CreatureSymbol.SpriteNameOfCreature(icon));
         Assert.Equal(new UnityEngine.Color(0.3f, 0.7f, 0.2f), CreatureSymbol.ColorOfCreature(icon));
+        // A custom lizard's icon keeps its colour even when its config is not in force.
+        config.dontOverride = true;
+        Assert.Equal(new UnityEngine.Color(0.3f, 0.7f, 0.2f), CreatureSymbol.ColorOfCreature(icon));
+        config.dontOverride = false;
         Assert.False(new MultiplayerUnlocks().SandboxItemUnlocked(moss.unlockID));
     }
 

@@ -14,6 +14,8 @@ public class StartTests
     [Fact]
     public void StartRegistersTheMenuBuildsTheListsAndHooksOnce()
     {
+        Assert.Contains("Lizard Customizer is Awake.", game.startLog);
+        Assert.Contains("Lizard Customizer is Intilaized.", game.startLog);
         Assert.IsType<LizardCustomizerOI>(MachineConnector.registeredOIs["lizardcustomizer"]);
         Assert.Equal(13, vanillaLizards.Count);
         Assert.Equal(12, relationshipTypeList.Count);
