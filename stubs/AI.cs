@@ -88,11 +88,10 @@ public class UtilityComparer
     public class UtilityTracker
     {
         public AIModule module;
-        public float weight, exponent;
     }
 
     public readonly List<UtilityTracker> uTrackers = new List<UtilityTracker>();
-    public void AddComparedModule(AIModule module, object smoother, float weight, float exponent) => uTrackers.Add(new UtilityTracker { module = module, weight = weight, exponent = exponent });
+    public void AddComparedModule(AIModule module, object smoother, float weight, float exponent) => uTrackers.Add(new UtilityTracker { module = module });
 }
 
 public class PathFinder
@@ -245,7 +244,7 @@ public class YellowAI : AIModule
     public void RecieveInfoOnCritter(Lizard packMember, Tracker.CreatureRepresentation rep) => On.YellowAI.RecieveInfoOnCritterHooks.Chain(RecieveInfoOnCritterBody)(this, packMember, rep);
     private static void RecieveInfoOnCritterBody(YellowAI self, Lizard packMember, Tracker.CreatureRepresentation rep)
     {
-        Tracker tracker = (self.AI as LizardAI).tracker;
+        Tracker tracker = self.AI.tracker;
         if (tracker.RepresentationForCreature(rep.representedCreature, false) == null) tracker.creatures.Add(new Tracker.CreatureRepresentation(rep.representedCreature));
     }
 

@@ -39,8 +39,7 @@ public class Weapon : PhysicalObject { }
 public class CreatureState
 {
     public bool alive = true;
-    public AbstractCreature creature;
-    public CreatureState(AbstractCreature creature) { this.creature = creature; }
+    public CreatureState(AbstractCreature creature) { }
 }
 
 public class HealthState : CreatureState
@@ -86,10 +85,8 @@ public class RainWorldGame
 
 public class AbstractCreatureAI
 {
-    public AbstractCreature parent;
     public ArtificialIntelligence RealAI;
     public WorldCoordinate destination, MigrationDestination;
-    public AbstractCreatureAI(AbstractCreature parent) { this.parent = parent; }
     public void SetDestination(WorldCoordinate dest) => destination = dest;
 }
 
@@ -114,7 +111,7 @@ public class AbstractCreature : AbstractPhysicalObject
         this.world = world;
         this.creatureTemplate = creatureTemplate;
         this.pos = pos;
-        abstractAI = new AbstractCreatureAI(this);
+        abstractAI = new AbstractCreatureAI();
         bool lizard = creatureTemplate.ancestor != null && creatureTemplate.ancestor.type == CreatureTemplate.Type.LizardTemplate;
         state = lizard ? new LizardState(this) : new HealthState(this);
     }
@@ -271,7 +268,6 @@ public class LizardTongue
     public Vector2 pos, lastPos;
     public Vector2[] graphPos = new Vector2[2];
     public float range;
-    public int segments;
     public float Stretched, SuperStretched;
 
     public LizardTongue(Lizard lizard)
@@ -285,7 +281,6 @@ public class LizardTongue
         self.lizard = lizard;
         LizardBreedParams breed = StaticWorld.GetCreatureTemplate(lizard.Template.type).breedParameters as LizardBreedParams;
         self.range = breed.tongueAttackRange;
-        self.segments = breed.tongueSegments;
         self.pos = self.lastPos = lizard.mainBodyChunk.pos;
     }
 

@@ -77,8 +77,7 @@ public class TailSegment : BodyPart
 public class Limb : BodyPart
 {
     public BodyChunk connection;
-    public int limbNumber;
-    public Limb(GraphicsModule owner, BodyChunk connection, int num, float rad) : base(owner) { this.connection = connection; limbNumber = num; this.rad = rad; pos = lastPos = connection.pos; }
+    public Limb(GraphicsModule owner, BodyChunk connection, int num, float rad) : base(owner) { this.connection = connection; this.rad = rad; pos = lastPos = connection.pos; }
 }
 
 public class LizardLimb : Limb

@@ -109,10 +109,9 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random rng = new System.Random();
+        private static readonly System.Random rng = new System.Random();
         public static float value => (float)rng.NextDouble();
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
-        public static void InitState(int seed) => rng = new System.Random(seed);
     }
 
     public enum KeyCode { Comma, Period, H, I, M, N, P, R }

@@ -47,7 +47,6 @@ public class SoundID : ExtEnum<SoundID>
     public static readonly SoundID Lizard_PinkYellowRed_Foot_Release = new SoundID("Lizard_PinkYellowRed_Foot_Release", true);
     public static readonly SoundID Lizard_Lounge_Attack_LOOP = new SoundID("Lizard_Lounge_Attack_LOOP", true);
     public static readonly SoundID Lizard_Belly_Drag_LOOP = new SoundID("Lizard_Belly_Drag_LOOP", true);
-    public static readonly SoundID Lizard_Voice = new SoundID("Lizard_Voice", true);
 }
 
 public class AbstractPhysicalObject
