@@ -213,6 +213,9 @@ public class LizardBehaviourTests
             CreatureTemplate.Relationship result = ((IUseARelationshipTracker)pink.lizard.AI).UpdateDynamicRelationship(relation);
             Assert.Equal(CreatureTemplate.Relationship.Type.Attacks, result.type);
             Assert.Equal(0.4f, result.intensity, 4);
+            // A threat farther from the friend than the lizard is counts half.
+            threat.pos = Tile(14, 8);
+            Assert.Equal(0.2f, ((IUseARelationshipTracker)pink.lizard.AI).UpdateDynamicRelationship(relation).intensity, 4);
 
             pink.lizard.AI.friendTracker.friend = null;
             Assert.Equal(0.1f, ((IUseARelationshipTracker)pink.lizard.AI).UpdateDynamicRelationship(relation).intensity);

@@ -48,7 +48,7 @@ public class NewLizardTests
     public void FolderRulesLiz2OverLizUnlockFilesAndNoDuplicates()
     {
         // Twin has both files: the .liz2 one (6 legs) is read, not the .liz one (3 legs).
-        Assert.Equal(6, LoadLizardConfig("Twin", game.modFolder + "/CustomLizards/").legs);
+        Assert.Equal(6, configged[IndexOfString("Twin")].legs);
         Assert.Single(NewLizards.newLizards, l => l.name == "Twin");
         Assert.True(new MultiplayerUnlocks().SandboxItemUnlocked(Info("Twin").unlockID));
         Assert.False(Info("OldLizard").hasAtlas);
