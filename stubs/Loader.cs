@@ -25,8 +25,8 @@ namespace BepInEx
 
 namespace BepInEx.Logging
 {
-    /// <summary>The loader's log levels.</summary>
-    internal enum LogLevel { None }
+    // The plug-in names this namespace and uses nothing in it.
+    internal static class Namespace { }
 }
 
 namespace MonoMod.RuntimeDetour
@@ -55,13 +55,13 @@ namespace MonoMod.RuntimeDetour
         /// <summary>Runs the detour on target when one is set, else the body.</summary>
         public static TResult Run<TResult>(MethodBase target, Func<TResult> body, params object[] selfAndArgs)
         {
-            return detours.TryGetValue(target, out Delegate detour) && detour != null ? (TResult)detour.DynamicInvoke(selfAndArgs) : body();
+            return detours.TryGetValue(target, out Delegate detour) ? (TResult)detour.DynamicInvoke(selfAndArgs) : body();
         }
     }
 }
 
 namespace MonoMod.RuntimeDetour.HookGen
 {
-    /// <summary>The generated hook endpoints live in On.*; this namespace is their home in the library.</summary>
-    internal static class HookEndpointManager { }
+    // The plug-in names this namespace and uses nothing in it.
+    internal static class Namespace { }
 }

@@ -56,8 +56,8 @@ namespace Menu.Remix
 
 namespace Menu.Remix.MixedUI.ValueTypes
 {
-    /// <summary>Marks a widget whose value is a float.</summary>
-    internal interface IValueFloat { }
+    // The plug-in names this namespace and uses nothing in it.
+    internal static class Namespace { }
 }
 
 namespace Menu.Remix.MixedUI

@@ -391,14 +391,14 @@ public static class WormGrass { }
 
 namespace Smoke
 {
-    /// <summary>Smoke effects.</summary>
-    internal static class SmokeSystem { }
+    // The plug-in names this namespace and uses nothing in it.
+    internal static class Namespace { }
 }
 
 namespace HUD
 {
-    /// <summary>The in-game display.</summary>
-    internal class HUD { }
+    // The plug-in names this namespace and uses nothing in it.
+    internal static class Namespace { }
 }
 
 namespace Menu
