@@ -509,8 +509,7 @@ namespace LizardCustomizer
             }
 
 
-            // Only tile preferences are written to the template. The connection list is built but
-            // not applied in this loop.
+            // Tile preferences and then connection preferences are written to the template.
             for (int i = 0; i < tileTypes.Count; i++)
             {
                 template.pathingPreferencesTiles[(int)tileTypes[i].accessibility] = tileTypes[i].cost;
@@ -521,6 +520,10 @@ namespace LizardCustomizer
                 {
                     template.maxAccessibleTerrain = (int)tileTypes[i].accessibility;
                 }
+            }
+            for (int i = 0; i < tileConnection.Count; i++)
+            {
+                template.pathingPreferencesConnections[(int)tileConnection[i].movementType] = tileConnection[i].cost;
             }
             return parrams;
         }
@@ -1262,7 +1265,7 @@ namespace LizardCustomizer
                 config.tongueType = 2;
                 config.skinType = 2;
 
-                config.cosmeticMulti[6]++;
+                config.cosmeticMulti[0]++;
                 config.cosmeticChance[0] = 1f;
             }
             else if (config.templateName == CreatureTemplate.Type.BlackLizard.ToString())

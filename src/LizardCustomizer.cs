@@ -366,6 +366,16 @@ namespace LizardCustomizer
 				}
 				m++;
 			}
+			// The breeds left to the game are rebuilt from the lizard template first, with no
+			// overrides, which drops any earlier customisation; the overridden breeds then write
+			// both directions of their relationships, so none is lost to a later rebuild.
+			for (int n = 0; n < StaticWorld.creatureTemplates.Length; n++)
+			{
+				if (StaticWorld.creatureTemplates[n].ancestor != null && StaticWorld.creatureTemplates[n].ancestor.type == CreatureType.LizardTemplate && configged[IndexOfType(StaticWorld.creatureTemplates[n].type)].dontOverride)
+				{
+					StaticWorld.creatureTemplates[n] = LizardBreeds.BreedTemplate(StaticWorld.creatureTemplates[n].type, lizardT, null, null, null);
+				}
+			}
 			int l = 0;
 			while (l < StaticWorld.creatureTemplates.Length)
 			{
@@ -375,13 +385,7 @@ namespace LizardCustomizer
 					// arrays built by SetUpLizardTemplates still match
 					// StaticWorld.creatureTemplates.
 					int index = IndexOfType(StaticWorld.creatureTemplates[l].type);
-					if (configged[index].dontOverride)
-					{
-						// The breed is rebuilt from the lizard template with no overrides, which
-						// drops any earlier customisation.
-						StaticWorld.creatureTemplates[l] = LizardBreeds.BreedTemplate(StaticWorld.creatureTemplates[l].type, lizardT, null, null, null);
-					}
-					else
+					if (!configged[index].dontOverride)
 					{
 						for (int k = 0; k < newLizards.Count; k++)
 						{

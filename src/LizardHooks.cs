@@ -255,11 +255,13 @@ namespace LizardCustomizer
             {
                 num = 1f;
             }
-            // Lungs are read before orig and written back after it, so a swimming breed never
-            // loses air during the update; for other breeds the same two steps hand back the value
-            // taken before orig, so any change orig makes to lungs is lost.
+            // A swimming breed's lungs are written back full after orig, so it never loses air
+            // during the update; other breeds keep what orig makes of them.
             orig(self, eu);
-            self.lungs = num;
+            if (DataManager.configged[index].swim)
+            {
+                self.lungs = num;
+            }
         }
         
         public static void Lizard_SwimBehavior(On.Lizard.orig_SwimBehavior orig, Lizard self)

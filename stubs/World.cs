@@ -171,6 +171,7 @@ public class CreatureTemplate
     public BreedParameters breedParameters;
     public Relationship[] relationships;
     public PathCost[] pathingPreferencesTiles;
+    public PathCost[] pathingPreferencesConnections;
     public int maxAccessibleTerrain;
     public float visualRadius, waterVision, throughSurfaceVision, movementBasedVision, waterPathingResistance = 1f;
     public float dangerousToPlayer, baseDamageResistance = 1f, baseStunResistance = 1f;
@@ -192,9 +193,11 @@ public class CreatureTemplate
         self.relationships = new Relationship[ExtEnum<Type>.values.Count];
         for (int i = 0; i < self.relationships.Length; i++) self.relationships[i] = defaultRelationship.Duplicate();
         self.pathingPreferencesTiles = new PathCost[Enum.GetNames(typeof(AItile.Accessibility)).Length];
+        self.pathingPreferencesConnections = new PathCost[Enum.GetNames(typeof(MovementConnection.MovementType)).Length];
         if (ancestor != null)
         {
             Array.Copy(ancestor.pathingPreferencesTiles, self.pathingPreferencesTiles, self.pathingPreferencesTiles.Length);
+            Array.Copy(ancestor.pathingPreferencesConnections, self.pathingPreferencesConnections, self.pathingPreferencesConnections.Length);
             self.maxAccessibleTerrain = ancestor.maxAccessibleTerrain;
             self.visualRadius = ancestor.visualRadius;
             self.waterVision = ancestor.waterVision;
@@ -207,6 +210,7 @@ public class CreatureTemplate
             self.pathingPreferencesTiles[(int)tile.accessibility] = tile.cost;
             if (tile.cost.legality == PathCost.Legality.Allowed) self.maxAccessibleTerrain = Math.Max(self.maxAccessibleTerrain, (int)tile.accessibility);
         }
+        foreach (TileConnectionResistance connection in connectionResistances) self.pathingPreferencesConnections[(int)connection.movementType] = connection.cost;
     }
 
     public Relationship CreatureRelationship(CreatureTemplate crit) => relationships[crit.type.Index];

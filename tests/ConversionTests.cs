@@ -58,6 +58,7 @@ public class ConversionTests
         for (int i = 0; i < config.allowTerrainSpeeds.Length; i++) config.allowTerrainSpeeds[i] = false;
         config.allowTerrainSpeeds[1] = true;
         config.allowTerrainSpeeds[2] = true;
+        config.canDropFromTiles[1] = true;
         config.terrainSpeedsSpeed[1] = 2.5f;
         config.terrainSpeedsSpeed[4] = 3f;
         CreatureTemplate template = new CreatureTemplate(CreatureTemplate.Type.PinkLizard, null, new List<TileTypeResistance>(), new List<TileConnectionResistance>(), new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Ignores, 0f));
@@ -75,6 +76,9 @@ public class ConversionTests
         Assert.Equal(PathCost.Legality.Unallowed, template.pathingPreferencesTiles[(int)AItile.Accessibility.Ceiling].legality);
         Assert.Equal(PathCost.Legality.Allowed, template.pathingPreferencesTiles[(int)AItile.Accessibility.Climb].legality);
         Assert.Equal(3, template.maxAccessibleTerrain);
+        // Can Drop on Floor allows dropping to the floor; a disallowed Ceiling disallows reaching up.
+        Assert.Equal(40f, template.pathingPreferencesConnections[(int)MovementConnection.MovementType.DropToFloor].resistance);
+        Assert.Equal(PathCost.Legality.Unallowed, template.pathingPreferencesConnections[(int)MovementConnection.MovementType.ReachUp].legality);
 
         config.tongueType = 0;
         config.allowTerrainSpeeds[9] = true;

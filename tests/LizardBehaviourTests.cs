@@ -26,6 +26,10 @@ public class LizardBehaviourTests
             game.Override("Salamander", c => c.swim = false);
             GameFixture.Realized walker = game.Realize("Salamander", inWater: true);
             Assert.Equal(4, (walker.lizard.State as LizardState).limbHealth.Length);
+            // Out of its den a breed that does not swim loses the air that its update takes.
+            walker.lizard.lungs = 0.5f;
+            On.Lizard.UpdateHooks.Chain((self, eu) => self.lungs -= 0.1f)(walker.lizard, true);
+            Assert.Equal(0.4f, walker.lizard.lungs, 5);
             walker.lizard.lungs = 0.3f;
             walker.lizard.abstractCreature.InDen = true;
             walker.lizard.Update(true);

@@ -78,6 +78,10 @@ public class LizardLookTests
             game.Restore("PinkLizard");
         }
         Assert.Empty(game.Realize("PinkLizard").graphics.cosmetics);
+        // Salamander's own defaults give it gills.
+        game.Override("Salamander");
+        Assert.Contains(game.Realize("Salamander").graphics.cosmetics, c => c is LizardCosmetics.AxolotlGills);
+        game.Restore("Salamander");
     }
 
     [Fact]

@@ -54,6 +54,10 @@ public class StartTests
         pink.relationshipMeToItIntensity[slugcat] = 0.7f;
         pink.relationshipItToMeType[slugcat] = 3;
         pink.relationshipItToMeIntensity[slugcat] = 0.4f;
+        // Green comes after Pink in the templates; its rebuild must not wipe what Pink wrote.
+        int green = pink.relationshipWithType.ToList().IndexOf("GreenLizard");
+        pink.relationshipItToMeType[green] = 3;
+        pink.relationshipItToMeIntensity[green] = 0.4f;
         SaveLizardConfig("PinkLizard", pink);
         game.OpenMainMenu();
 
@@ -68,6 +72,9 @@ public class StartTests
         Assert.Equal(0.7f, template.relationships[slugcatTemplate.type.Index].intensity);
         Assert.Equal(CreatureTemplate.Relationship.Type.Afraid, slugcatTemplate.relationships[template.type.Index].type);
         Assert.Equal(0.4f, slugcatTemplate.relationships[template.type.Index].intensity);
+        CreatureTemplate greenTemplate = StaticWorld.GetCreatureTemplate(CreatureTemplate.Type.GreenLizard);
+        Assert.Equal(CreatureTemplate.Relationship.Type.Afraid, greenTemplate.relationships[template.type.Index].type);
+        Assert.Equal(0.4f, greenTemplate.relationships[template.type.Index].intensity);
 
         game.Restore("PinkLizard");
         SaveLizardConfig("PinkLizard", configged[IndexOfString("PinkLizard")]);
