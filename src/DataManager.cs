@@ -954,9 +954,8 @@ namespace LizardCustomizer
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new LizardConfigBinder();
 
-                // The stream is closed by hand. If Deserialize throws, this method exits before
-                // the Close call.
-                FileStream dataFile = new FileStream(fileStartPath, FileMode.Open);
+                // The using declaration closes the stream even if Deserialize throws.
+                using FileStream dataFile = new FileStream(fileStartPath, FileMode.Open);
 
                 // "as" gives null when the file holds some other object. That then reaches the
                 // not-found branch below and is logged as missing.

@@ -75,7 +75,7 @@ public class OpHackedDragger : OpDragger
 
                 for (int i = 0; i < LizardCustomizer.menuInput.Count; i++)
                 {
-                    this.SetValueInt(this.GetValueInt() + incMult * (menuInput[i]? 1 : -1));
+                    this.SetValueInt(Mathf.Clamp(this.GetValueInt() + incMult * (menuInput[i]? 1 : -1), myMin, myMax));
                     NewLizardsOI.OI.givenValueText.UpdateText(Value);
                 }
 
@@ -84,8 +84,7 @@ public class OpHackedDragger : OpDragger
         }
         else
         {
-            // Clamping happens only while dragging; wheel steps applied when not held are not
-            // checked against myMin or myMax here.
+            // Wheel steps are clamped as they are applied; a drag is clamped here.
             if (this.GetValueInt() < myMin)
             {
                 this.SetValueInt(myMin);

@@ -406,6 +406,7 @@ namespace LizardCustomizer
 						// 1.5 gives 3.
 						StaticWorld.creatureTemplates[l].baseDamageResistance = lizardBreedParams.toughness * 2f;
 						StaticWorld.creatureTemplates[l].baseStunResistance = lizardBreedParams.stunToughness;
+						CreatureTemplate gameTemplate = LizardBreeds.BreedTemplate(StaticWorld.creatureTemplates[l].type, lizardT, null, null, null);
 						if (configged[index].leap)
 						{
 							// Leaping lizards skip their own pre-baked pathing and borrow the blue
@@ -414,9 +415,19 @@ namespace LizardCustomizer
 							StaticWorld.creatureTemplates[l].doPreBakedPathing = false;
 							StaticWorld.creatureTemplates[l].preBakedPathingAncestor = blueTemplate;
 						}
+						else
+						{
+							// Otherwise the breed's own pathing, as the game builds it, comes back.
+							StaticWorld.creatureTemplates[l].doPreBakedPathing = gameTemplate.doPreBakedPathing;
+							StaticWorld.creatureTemplates[l].preBakedPathingAncestor = gameTemplate.preBakedPathingAncestor;
+						}
 						if (configged[index].swim)
 						{
 							StaticWorld.creatureTemplates[l].waterRelationship = CreatureTemplate.WaterRelationship.Amphibious;
+						}
+						else
+						{
+							StaticWorld.creatureTemplates[l].waterRelationship = gameTemplate.waterRelationship;
 						}
 
 

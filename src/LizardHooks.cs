@@ -751,13 +751,13 @@ namespace LizardCustomizer
             {
                 return orig(self);
             }
-            // Camo lurking always scores 0.5; a swim-only breed never lurks through this utility.
+            // Camo lurking always scores 0.5; a swim-only breed lurks by its lurk position below.
             // The order matters: camo is checked before swim.
             if (DataManager.configged[index].camo)
             {
                 return 0.5f;
             }
-            if (DataManager.configged[index].swim)
+            if (!DataManager.configged[index].swim)
             {
                 return 0f;
             }
@@ -1998,7 +1998,7 @@ namespace LizardCustomizer
                 self.frontBob = (self.frontBob * num6 + (float)(self.frontLegsGrabbing - 1)) / (num6 + 1f);
                 self.hindBob = (self.hindBob * num6 + (float)(self.hindLegsGrabbing - 1)) / (num6 + 1f);
                 self.drawPositions[0, 0].y += self.frontBob * self.lizard.lizardParams.walkBob;
-                self.drawPositions[1, 0].y += self.frontBob + self.hindBob * self.lizard.lizardParams.walkBob * 0.5f;
+                self.drawPositions[1, 0].y += (self.frontBob + self.hindBob) * self.lizard.lizardParams.walkBob * 0.5f;
                 self.drawPositions[2, 0].y += self.hindBob * self.lizard.lizardParams.walkBob;
                 if (self.lizard.animation == Lizard.Animation.ShootTongue)
                 {

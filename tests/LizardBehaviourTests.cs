@@ -141,6 +141,9 @@ public class LizardBehaviourTests
             // The host's idle cost is the distance from the lizard, at (10, 2).
             Assert.Equal(1f, ai.IdleSpotScore(Tile(10, 1)));
             Assert.Equal(6f + 5f, ai.IdleSpotScore(Tile(10, 8)));
+            // A swimmer lurks at 0.5 where its lurk position is in water, and not on dry land.
+            Assert.Equal(0.5f, ai.lurkTracker.Utility());
+            ai.lurkTracker.lurkPosition = Tile(10, 8);
             Assert.Equal(0f, ai.lurkTracker.Utility());
             Assert.Equal(0f, ai.lurkTracker.LurkPosScore(Tile(10, 8)));
             Assert.True(ai.lurkTracker.LurkPosScore(Tile(10, 2)) > 0f);
@@ -152,11 +155,11 @@ public class LizardBehaviourTests
             Assert.Equal(0.5f, ai.lurkTracker.Utility());
             Assert.Equal(0f, ai.lurkTracker.LurkPosScore(Tile(10, 2)));
 
-            // A breed that neither swims nor hides lurks at 0.5 in water and 0.2 out of it.
+            // A breed that neither swims nor hides does not lurk.
             game.Override("PinkLizard", c => { c.swim = false; c.camo = false; });
             GameFixture.Realized plain = game.Realize("PinkLizard");
             LizardAI.LurkTracker lurk = new LizardAI.LurkTracker(plain.lizard.AI, plain.lizard) { lurkPosition = Tile(10, 8) };
-            Assert.Equal(0.2f, lurk.Utility());
+            Assert.Equal(0f, lurk.Utility());
         }
         finally
         {

@@ -228,7 +228,7 @@ public class OptionsMenuTests
     }
 
     [Fact]
-    public void ReleasedSlidersSnapToTheirIncrementAndDraggersClampWhileHeld()
+    public void ReleasedSlidersSnapToTheirIncrementAndDraggersClampToTheirRange()
     {
         oi.hueBaseValue.Increment = 5;
         oi.hueBaseValue.SetValueFloat(1.37f);
@@ -247,8 +247,14 @@ public class OptionsMenuTests
         game.Frames(2);
         Input.held.Clear();
         oi.eyes.MouseOver = false;
-        int stepped = oi.eyes.GetValueInt();
-        Assert.True(stepped > 3);
+        Assert.Equal(3, oi.eyes.GetValueInt());
+        oi.eyes.SetValueInt(0);
+        oi.eyes.MouseOver = true;
+        Input.pressedThisFrame.Add(KeyCode.Comma);
+        game.Frames(2);
+        oi.eyes.MouseOver = false;
+        Assert.Equal(0, oi.eyes.GetValueInt());
+        oi.eyes.SetValueInt(9);
         oi.eyes.held = true;
         oi.eyes.Update();
         oi.eyes.held = false;

@@ -76,6 +76,15 @@ public class StartTests
         Assert.Equal(CreatureTemplate.Relationship.Type.Afraid, greenTemplate.relationships[template.type.Index].type);
         Assert.Equal(0.4f, greenTemplate.relationships[template.type.Index].intensity);
 
+        // Turned off again, leap and swim give the breed back its own pathing and water.
+        pink.leap = false;
+        pink.swim = false;
+        SaveLizardConfig("PinkLizard", pink);
+        game.OpenMainMenu();
+        Assert.True(template.doPreBakedPathing);
+        Assert.Null(template.preBakedPathingAncestor);
+        Assert.Equal(CreatureTemplate.WaterRelationship.AirOnly, template.waterRelationship);
+
         game.Restore("PinkLizard");
         SaveLizardConfig("PinkLizard", configged[IndexOfString("PinkLizard")]);
     }
