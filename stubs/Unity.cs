@@ -88,6 +88,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float PI = MathF.PI;
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
         public static float Min(float a, float b) => a < b ? a : b;
