@@ -84,8 +84,7 @@ public static class NewLizards
                 // Custom lizards are built from the PinkLizard breed. The type is then swapped
                 // back so the template reports the custom type.
                 CreatureTemplate custom = orig(CreatureTemplate.Type.PinkLizard, lizardAncestor, pinkTemplate, blueTemplate, greenTemplate);
-                LizardBreedParams p = custom.breedParameters as LizardBreedParams;
-                p.standardColor = Color.magenta;
+                (custom.breedParameters as LizardBreedParams).standardColor = Color.magenta;
                 custom.type = type;
                 return custom;
             }
@@ -128,23 +127,23 @@ public static class NewLizards
             Debug.Log(path);
             if (Directory.Exists(path))
             {
-                DirectoryInfo d = new DirectoryInfo(path);
-                FileInfo[] files = d.GetFiles("*.liz");
-                FileInfo[] files2 = d.GetFiles("*.liz2");
-                List<FileInfo> files3 = new List<FileInfo>();
-                for (int k = 0; k < files2.Length; k++)
+                DirectoryInfo directory = new DirectoryInfo(path);
+                FileInfo[] lizFiles = directory.GetFiles("*.liz");
+                FileInfo[] liz2Files = directory.GetFiles("*.liz2");
+                List<FileInfo> lizardFiles = new List<FileInfo>();
+                for (int k = 0; k < liz2Files.Length; k++)
                 {
-                    files3.Add(files2[k]);
+                    lizardFiles.Add(liz2Files[k]);
                 }
-                for (int k = 0; k < files.Length; k++)
+                for (int k = 0; k < lizFiles.Length; k++)
                 {
                     bool found = false;
                     // Strips ".liz" (4 characters). A .liz file is skipped when a .liz2 file with
                     // the same base name exists, so .liz2 takes precedence.
-                    string s = files[k].Name.Substring(0, files[k].Name.Length - 4);
-                    for (int l = 0; l < files2.Length; l++)
+                    string baseName = lizFiles[k].Name.Substring(0, lizFiles[k].Name.Length - 4);
+                    for (int l = 0; l < liz2Files.Length; l++)
                     {
-                        if (files2[l].Name.Substring(0, files2[l].Name.Length - 5) == s)
+                        if (liz2Files[l].Name.Substring(0, liz2Files[l].Name.Length - 5) == baseName)
                         {
                             found = true;
                             break;
@@ -152,10 +151,10 @@ public static class NewLizards
                     }
                     if (!found)
                     {
-                        files3.Add(files[k]);
+                        lizardFiles.Add(lizFiles[k]);
                     }
                 }
-                foreach (FileInfo f in files3)
+                foreach (FileInfo f in lizardFiles)
                 {
                     NewLizardInfo newLizard = new NewLizardInfo();
                     bool nameFound = false;
@@ -242,8 +241,7 @@ public static class NewLizards
         creatureTemplates.AddRange(StaticWorld.creatureTemplates);
         List<TileTypeResistance> tileResistances = new List<TileTypeResistance>();
         List<TileConnectionResistance> connectionResistances = new List<TileConnectionResistance>();
-        CreatureTemplate finalT;
-        finalT = null;
+        CreatureTemplate finalT = null;
         foreach (CreatureTemplate t in creatureTemplates)
         {
             if (t.type == CreatureTemplate.Type.BlueLizard)
@@ -268,10 +266,10 @@ public static class NewLizards
             creatureTemplates.Add(LizardBreeds.BreedTemplate(newLizards[i].type, finalT, null, null, null));
             creatureTemplates[creatureTemplates.Count - 1].name = newLizards[i].name;
         }
-        int num = ExtEnum<CreatureTemplate.Type>.values.Count;
+        int typeCount = ExtEnum<CreatureTemplate.Type>.values.Count;
         // The table is indexed by ExtEnum index, so it is sized to the current count of registered
         // types.
-        StaticWorld.creatureTemplates = new CreatureTemplate[num];
+        StaticWorld.creatureTemplates = new CreatureTemplate[typeCount];
         for (int i = 0; i < creatureTemplates.Count; i++)
         {
             int index = (int)creatureTemplates[i].type;
@@ -295,10 +293,10 @@ public static class NewLizards
             // Relationship arrays made before the new types existed are padded by copying entry 0.
             // For example, with 50 entries and 52 types, slots 50 and 51 copy slot 0, so lookups
             // for the new types stay in range.
-            if (rels < num)
+            if (rels < typeCount)
             {
-                Array.Resize(ref crit.relationships, num);
-                for (int q = rels; q < num; q++)
+                Array.Resize(ref crit.relationships, typeCount);
+                for (int q = rels; q < typeCount; q++)
                     crit.relationships[q] = crit.relationships[0];
             }
         }
