@@ -216,15 +216,15 @@ namespace LizardCustomizer
 			// Count the lizard templates first so the four parallel arrays can be sized. After
 			// this, index N in typeList, templates, defaultConfig and configged always refers to
 			// the same lizard.
-			int num = 0;
+			int lizardCount = 0;
 			for (int m = 0; m < StaticWorld.creatureTemplates.Length; m++)
 			{
 				if (StaticWorld.creatureTemplates[m].ancestor != null && StaticWorld.creatureTemplates[m].ancestor.type == CreatureType.LizardTemplate)
 				{
-					num++;
+					lizardCount++;
 				}
 			}
-			List<LizardConfig> revConfigs = new List<LizardConfig>();
+			List<LizardConfig> previousDefaults = new List<LizardConfig>();
 			if (!firstGo)
 			{
 				// On later calls, keep the previous defaults of every lizard that is not a new
@@ -243,7 +243,7 @@ namespace LizardCustomizer
 					}
 					if(!found)
 					{
-						revConfigs.Add(defaultConfig[j]);
+						previousDefaults.Add(defaultConfig[j]);
 					}
 				}
 			}
@@ -251,12 +251,12 @@ namespace LizardCustomizer
 
 
 			typeList = new List<ListItem>();
-			defaultConfig = new LizardConfig[num];
-			templates = new CreatureTemplate[num];
-			configged = new LizardConfig[num];
+			defaultConfig = new LizardConfig[lizardCount];
+			templates = new CreatureTemplate[lizardCount];
+			configged = new LizardConfig[lizardCount];
 			// Reset the counter so it becomes the shared index. It must walk the templates in the
 			// same order and with the same test as the counting loop above.
-			num = 0;
+			lizardCount = 0;
 			for (int l = 0; l < StaticWorld.creatureTemplates.Length; l++)
 			{
 				if (StaticWorld.creatureTemplates[l].ancestor != null && StaticWorld.creatureTemplates[l].ancestor.type == CreatureType.LizardTemplate)
@@ -273,62 +273,62 @@ namespace LizardCustomizer
 					{
 						greenTemplate = StaticWorld.creatureTemplates[l];
 					}
-					typeList.Add(new ListItem(StaticWorld.creatureTemplates[l].type.ToString(), num));
-					templates[num] = StaticWorld.creatureTemplates[l];
-					bool doReale = true;
+					typeList.Add(new ListItem(StaticWorld.creatureTemplates[l].type.ToString(), lizardCount));
+					templates[lizardCount] = StaticWorld.creatureTemplates[l];
+					bool notNewLizard = true;
 					for (int k = 0; k < newLizards.Count; k++)
 					{
 						if (newLizards[k].name == StaticWorld.creatureTemplates[l].type.ToString())
 						{
-							defaultConfig[num] = LoadLizardConfig(newLizards[k].name, newLizards[k].filePath + "/");
-							doReale = false;
+							defaultConfig[lizardCount] = LoadLizardConfig(newLizards[k].name, newLizards[k].filePath + "/");
+							notNewLizard = false;
 							break;
 						}
 					}
-					if (doReale)
+					if (notNewLizard)
 					{
-						defaultConfig[num] = ConfigFromParams(StaticWorld.creatureTemplates[l].breedParameters as LizardBreedParams, StaticWorld.creatureTemplates[l]);
+						defaultConfig[lizardCount] = ConfigFromParams(StaticWorld.creatureTemplates[l].breedParameters as LizardBreedParams, StaticWorld.creatureTemplates[l]);
 						// Swap in the saved default for the freshly read one. The template's
 						// parameters may already hold customised values.
 						if(!firstGo)
 						{
-							for (int k = 0; k < revConfigs.Count; k++)
+							for (int k = 0; k < previousDefaults.Count; k++)
 							{
-								if(defaultConfig[num].templateName == revConfigs[k].templateName)
+								if(defaultConfig[lizardCount].templateName == previousDefaults[k].templateName)
 								{
-									defaultConfig[num] = revConfigs[k];
+									defaultConfig[lizardCount] = previousDefaults[k];
 									break;
 								}
 							}
 						}
 					}
-					num++;
+					lizardCount++;
 				}
 			}
 			for (int j = 0; j < templates.Length; j++)
 			{
-				string txtPath = templates[j].type.ToString();
-				bool doDef = true;
+				string typeName = templates[j].type.ToString();
+				bool notNewLizard = true;
 				for (int k = 0; k < newLizards.Count; k++)
 				{
 					if (newLizards[k].name == templates[j].type.ToString())
 					{
-						doDef = false;
+						notNewLizard = false;
 						break;
 					}
 				}
 				// Only lizards that are not new lizards get a file in DefaultLizards. New lizards
 				// keep their defaults in their own file path.
-				if(doDef)
+				if(notNewLizard)
 				{
-					SaveLizardConfig(txtPath, defaultConfig[j], RWCustom.Custom.RootFolderDirectory() + "/LizardCustomizer/DefaultLizards/", true);
+					SaveLizardConfig(typeName, defaultConfig[j], RWCustom.Custom.RootFolderDirectory() + "/LizardCustomizer/DefaultLizards/", true);
 				}
 				// With no user file, the default is written out as the user file. The live config
 				// comes from the template parameters, or from the new lizard's own file.
-				if (!SaveExists(txtPath, ""))
+				if (!SaveExists(typeName, ""))
 				{
-					SaveLizardConfig(txtPath, defaultConfig[j], "", true);
-					if (doDef)
+					SaveLizardConfig(typeName, defaultConfig[j], "", true);
+					if (notNewLizard)
 					{
 						configged[j] = ConfigFromParams(templates[j].breedParameters as LizardBreedParams, templates[j]);
 					}
@@ -346,7 +346,7 @@ namespace LizardCustomizer
 				}
 				else
 				{
-					configged[j] = LoadLizardConfig(txtPath, "");
+					configged[j] = LoadLizardConfig(typeName, "");
 				}
 			}
 			RebreedLizards();
@@ -437,16 +437,16 @@ namespace LizardCustomizer
 						List<int> otherCritterList = new List<int>();
 						for (int j = 0; j < StaticWorld.creatureTemplates.Length; j++)
 						{
-							bool relationship = true;
+							bool notInConfig = true;
 							for (int i = 0; i < configged[index].relationshipWithType.Length; i++)
 							{
 								if (StaticWorld.creatureTemplates[j].type.ToString() == configged[index].relationshipWithType[i])
 								{
-									relationship = false;
+									notInConfig = false;
 									break;
 								}
 							}
-							if (relationship)
+							if (notInConfig)
 							{
 								otherCritterList.Add(j);
 							}
