@@ -554,36 +554,36 @@ namespace LizardCustomizer
             if (!Directory.Exists(path)) return;
 
             DirectoryInfo dir = new DirectoryInfo(path);
-            FileInfo[] info = dir.GetFiles("*.liz");
-            FileInfo[] info2 = dir.GetFiles("*.liz2");
+            FileInfo[] lizFiles = dir.GetFiles("*.liz");
+            FileInfo[] liz2Files = dir.GetFiles("*.liz2");
 
             // This list holds one file per name. A .liz2 file wins over a .liz file with the same
             // base name, so the older format is only read when no newer file exists.
-            List<FileInfo> info3 = new List<FileInfo>();
+            List<FileInfo> packFiles = new List<FileInfo>();
 
-            for (int i = 0; i < info2.Length; i++)
+            for (int i = 0; i < liz2Files.Length; i++)
             {
-                info3.Add(info2[i]);
+                packFiles.Add(liz2Files[i]);
             }
-            for (int i = 0; i < info.Length; i++)
+            for (int i = 0; i < lizFiles.Length; i++)
             {
-                bool v = false;
+                bool hasLiz2 = false;
                 // Removes the 4-character ".liz" extension. ".liz2" has 5 characters, which is why
                 // the check below strips 5.
-                string file = info[i].Name.Substring(0, info[i].Name.Length - 4);
-                for (int j = 0; j < info2.Length; j++)
+                string baseName = lizFiles[i].Name.Substring(0, lizFiles[i].Name.Length - 4);
+                for (int j = 0; j < liz2Files.Length; j++)
                 {
-                    if (info2[j].Name.Substring(0, info2[j].Name.Length - 5) == file)
+                    if (liz2Files[j].Name.Substring(0, liz2Files[j].Name.Length - 5) == baseName)
                     {
-                        v = true;
+                        hasLiz2 = true;
                         break;
                     }
                 }
-                if (!v) info3.Add(info[i]);
+                if (!hasLiz2) packFiles.Add(lizFiles[i]);
             }
 
 
-            foreach (FileInfo file in info3)
+            foreach (FileInfo file in packFiles)
             {
 
 
@@ -597,8 +597,7 @@ namespace LizardCustomizer
                         // LoadLizardConfig looks for .liz2 first again, so the result does not
                         // depend on which of the two files was put in the list. If neither file
                         // can be read, null is stored for this species.
-                        LizardConfig config = LoadLizardConfig(name, path + "/");
-                        configged[i] = config;
+                        configged[i] = LoadLizardConfig(name, path + "/");
                     }
                 }
 
@@ -618,14 +617,14 @@ namespace LizardCustomizer
                 Directory.CreateDirectory(path);
             }
             DirectoryInfo dir = new DirectoryInfo(path);
-            DirectoryInfo[] info = dir.GetDirectories();
+            DirectoryInfo[] packDirs = dir.GetDirectories();
             lizardPacksList = new List<ListItem>();
             lizardPacksList.Add(new ListItem("Default", 0));
 
             int i = 1;
-            foreach (DirectoryInfo d in info)
+            foreach (DirectoryInfo packDir in packDirs)
             {
-                lizardPacksList.Add(new ListItem(d.Name, i));
+                lizardPacksList.Add(new ListItem(packDir.Name, i));
                 i++;
             }
 
