@@ -1697,9 +1697,9 @@ namespace LizardCustomizer
                 self.soundLoop.sound = SoundID.Lizard_Belly_Drag_LOOP;
                 self.soundLoop.Pitch = 1f;
                 self.soundLoop.Volume = 1f;
-                float num = 0f;
-                float num2 = 0f;
-                float num3 = 0f;
+                float dragContact = 0f;
+                float verticalDragSpeed = 0f;
+                float horizontalDragSpeed = 0f;
                 for (int i = 0; i < 3; i++)
                 {
                     if (self.lizard.bodyChunks[i].ContactPoint.x != 0 || self.lizard.room.GetTile(self.lizard.bodyChunks[i].pos - new Vector2(self.BodyChunkDisplayRad(i) + 6f, 0f)).Solid || self.lizard.room.GetTile(self.lizard.bodyChunks[i].pos + new Vector2(self.BodyChunkDisplayRad(i) + 6f, 0f)).Solid)
@@ -1707,31 +1707,31 @@ namespace LizardCustomizer
                         // Walls touching sideways add contact: a real contact counts 1/3 per
                         // chunk, a nearby solid tile 1/6; tail contact adds up to 0.5 until the
                         // total passes 1.
-                        num += ((self.lizard.bodyChunks[i].ContactPoint.x != 0) ? 1f : 0.5f) / 3f;
-                        num2 += Mathf.Abs(self.lizard.bodyChunks[i].vel.y) / 3f;
+                        dragContact += ((self.lizard.bodyChunks[i].ContactPoint.x != 0) ? 1f : 0.5f) / 3f;
+                        verticalDragSpeed += Mathf.Abs(self.lizard.bodyChunks[i].vel.y) / 3f;
                     }
                     if (self.lizard.bodyChunks[i].ContactPoint.y != 0 || self.lizard.room.GetTile(self.lizard.bodyChunks[i].pos - new Vector2(0f, self.BodyChunkDisplayRad(i) + 6f)).Solid || self.lizard.room.GetTile(self.lizard.bodyChunks[i].pos + new Vector2(0f, self.BodyChunkDisplayRad(i) + 6f)).Solid)
                     {
-                        num += ((self.lizard.bodyChunks[i].ContactPoint.y != 0) ? 1f : 0.5f) / 3f;
-                        num3 += Mathf.Abs(self.lizard.bodyChunks[i].vel.x) / 3f;
+                        dragContact += ((self.lizard.bodyChunks[i].ContactPoint.y != 0) ? 1f : 0.5f) / 3f;
+                        horizontalDragSpeed += Mathf.Abs(self.lizard.bodyChunks[i].vel.x) / 3f;
                     }
                 }
                 for (int j = 0; j < self.tail.Length; j++)
                 {
-                    if (num > 1f)
+                    if (dragContact > 1f)
                     {
                         break;
                     }
                     if (self.tail[j].terrainContact)
                     {
-                        num += 0.5f / (float)self.tail.Length;
+                        dragContact += 0.5f / (float)self.tail.Length;
                     }
                 }
-                self.bellyDragVolume = Mathf.Lerp(self.bellyDragVolume, Mathf.Clamp(num, 0f, 1f), 0.2f);
+                self.bellyDragVolume = Mathf.Lerp(self.bellyDragVolume, Mathf.Clamp(dragContact, 0f, 1f), 0.2f);
                 // Drag pitch follows speed from 0.2 to 8, with 30% pulled toward the middle, so it
                 // stays within about 0.87..1.63.
-                self.soundLoop.Pitch = Mathf.Lerp(0.3f, 2.2f, Mathf.Lerp(Mathf.InverseLerp(0.2f, 8f, Mathf.Max(num2, num3)), 0.5f, 0.3f));
-                self.soundLoop.Volume = self.bellyDragVolume * Mathf.InverseLerp(0.2f, 2f, Mathf.Max(num2, num3));
+                self.soundLoop.Pitch = Mathf.Lerp(0.3f, 2.2f, Mathf.Lerp(Mathf.InverseLerp(0.2f, 8f, Mathf.Max(verticalDragSpeed, horizontalDragSpeed)), 0.5f, 0.3f));
+                self.soundLoop.Volume = self.bellyDragVolume * Mathf.InverseLerp(0.2f, 2f, Mathf.Max(verticalDragSpeed, horizontalDragSpeed));
             }
             self.soundLoop.Update();
             self.showDominance = Mathf.Clamp(self.showDominance - 1f / Mathf.Lerp(60f, 120f, Random.value), 0f, 1f);
@@ -1756,7 +1756,7 @@ namespace LizardCustomizer
                     if (self.whiteGlitchFit > 0)
                     {
                         self.whiteGlitchFit--;
-                        float num4 = 1f - (self.lizard.State as LizardState).health;
+                        float damage = 1f - (self.lizard.State as LizardState).health;
                         if (Random.value < 0.2f)
                         {
                             self.whiteCamoColorAmountDrag = 1f;
@@ -1767,7 +1767,7 @@ namespace LizardCustomizer
                         }
                         if (Random.value < 0.5f)
                         {
-                            self.whiteCamoColor = Color.Lerp(self.whiteCamoColor, new Color(Random.value, Random.value, Random.value), Mathf.Pow(num4, 0.2f) * Mathf.Pow(Random.value, 0.1f));
+                            self.whiteCamoColor = Color.Lerp(self.whiteCamoColor, new Color(Random.value, Random.value, Random.value), Mathf.Pow(damage, 0.2f) * Mathf.Pow(Random.value, 0.1f));
                         }
                         if (Random.value < 0.33333334f)
                         {
@@ -1859,13 +1859,13 @@ namespace LizardCustomizer
                         self.lookPos = Custom.MoveTowards(self.lookPos, self.lizard.room.MiddleOfTile(self.creatureLooker.lookCreature.BestGuessForPosition().Tile), Mathf.Lerp(100f, 20f, self.lizard.lizardParams.neckStiffness));
                     }
                 }
-                float num5 = 180f;
+                float eyeWander = 180f;
                 if (self.creatureLooker.lookCreature != null && self.lizard.Consious)
                 {
-                    num5 -= 80f;
+                    eyeWander -= 80f;
                     if (self.creatureLooker.lookCreature.VisualContact)
                     {
-                        num5 -= 50f;
+                        eyeWander -= 50f;
                         if (self.lizard.Template.CreatureRelationship(self.creatureLooker.lookCreature.representedCreature.creatureTemplate).type == CreatureTemplate.Relationship.Type.Eats || self.lizard.Template.CreatureRelationship(self.creatureLooker.lookCreature.representedCreature.creatureTemplate).intensity > 0.5f)
                         {
                             self.eyeBeamsActive = 1f;
@@ -1884,18 +1884,18 @@ namespace LizardCustomizer
                 {
                     self.eyeBeamsActive = Mathf.Clamp(self.eyeBeamsActive - 0.05f, 0f, 1f);
                 }
-                Vector2 b = self.lizard.bodyChunks[0].pos + Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[0].pos) * 300f;
+                Vector2 aheadPos = self.lizard.bodyChunks[0].pos + Custom.DirVec(self.lizard.bodyChunks[1].pos, self.lizard.bodyChunks[0].pos) * 300f;
                 for (int l = 0; l < 2; l++)
                 {
                     self.eyes[l, 1] = self.eyes[l, 0];
-                    self.eyes[l, 2] = Vector2.Lerp(self.eyes[l, 2], Vector2.ClampMagnitude(self.eyes[l, 2] + Custom.DegToVec(Random.value * 360f) * num5 * 0.5f * Random.value, num5), 0.5f);
+                    self.eyes[l, 2] = Vector2.Lerp(self.eyes[l, 2], Vector2.ClampMagnitude(self.eyes[l, 2] + Custom.DegToVec(Random.value * 360f) * eyeWander * 0.5f * Random.value, eyeWander), 0.5f);
                     if (l == 0)
                     {
                         self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], self.lookPos + self.eyes[l, 2], 0.6f);
                     }
                     else
                     {
-                        self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], Vector2.Lerp(self.lookPos, b, Mathf.InverseLerp(25f, 180f, num5)) + self.eyes[l, 2], 0.3f);
+                        self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], Vector2.Lerp(self.lookPos, aheadPos, Mathf.InverseLerp(25f, 180f, eyeWander)) + self.eyes[l, 2], 0.3f);
                     }
                     if (self.creatureLooker.lookCreature != null && self.creatureLooker.lookCreature.VisualContact)
                     {
@@ -1903,12 +1903,12 @@ namespace LizardCustomizer
                     }
                     if (Vector2.Dot((self.lizard.bodyChunks[0].pos - self.lizard.bodyChunks[1].pos).normalized, (self.eyes[l, 0] - self.lizard.bodyChunks[1].pos).normalized) < self.lizard.lizardParams.periferalVisionAngle)
                     {
-                        self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], b, 0.1f);
+                        self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], aheadPos, 0.1f);
                         self.eyes[l, 2] *= 0.85f;
                     }
-                    if (!Custom.DistLess(self.eyes[l, 0], b, 300f))
+                    if (!Custom.DistLess(self.eyes[l, 0], aheadPos, 300f))
                     {
-                        self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], b, 0.1f);
+                        self.eyes[l, 0] = Vector2.Lerp(self.eyes[l, 0], aheadPos, 0.1f);
                     }
                     if (Custom.DistLess(self.eyes[l, 0], self.lizard.bodyChunks[0].pos, 100f))
                     {
@@ -1950,10 +1950,10 @@ namespace LizardCustomizer
                             {
                                 for (int n = 0; n < 3; n++)
                                 {
-                                    Vector2 vector = Custom.DegToVec(Random.value * 360f) * Random.value * 10f;
-                                    vector.y = Mathf.Abs(vector.y);
-                                    vector.x += bodyChunk.vel.x;
-                                    self.lizard.room.AddObject(new WaterDrip(bodyChunk.pos + new Vector2(0f, -1f) * self.BodyChunkDisplayRad(m) * 0.9f, vector, false));
+                                    Vector2 dripVel = Custom.DegToVec(Random.value * 360f) * Random.value * 10f;
+                                    dripVel.y = Mathf.Abs(dripVel.y);
+                                    dripVel.x += bodyChunk.vel.x;
+                                    self.lizard.room.AddObject(new WaterDrip(bodyChunk.pos + new Vector2(0f, -1f) * self.BodyChunkDisplayRad(m) * 0.9f, dripVel, false));
                                 }
                             }
                         }
@@ -1994,9 +1994,9 @@ namespace LizardCustomizer
                 }
                 
                 // Bob smoothing weight: walkBob 1 gives (4 + 7) / 2 = 5.5.
-                float num6 = (4f + 7f / self.lizard.lizardParams.walkBob) / 2f;
-                self.frontBob = (self.frontBob * num6 + (float)(self.frontLegsGrabbing - 1)) / (num6 + 1f);
-                self.hindBob = (self.hindBob * num6 + (float)(self.hindLegsGrabbing - 1)) / (num6 + 1f);
+                float bobSmoothing = (4f + 7f / self.lizard.lizardParams.walkBob) / 2f;
+                self.frontBob = (self.frontBob * bobSmoothing + (float)(self.frontLegsGrabbing - 1)) / (bobSmoothing + 1f);
+                self.hindBob = (self.hindBob * bobSmoothing + (float)(self.hindLegsGrabbing - 1)) / (bobSmoothing + 1f);
                 self.drawPositions[0, 0].y += self.frontBob * self.lizard.lizardParams.walkBob;
                 self.drawPositions[1, 0].y += (self.frontBob + self.hindBob) * self.lizard.lizardParams.walkBob * 0.5f;
                 self.drawPositions[2, 0].y += self.hindBob * self.lizard.lizardParams.walkBob;
@@ -2004,9 +2004,9 @@ namespace LizardCustomizer
                 {
                     // The tongue shot pulls head and tail together for the first half, minus two
                     // frames, then pushes them apart.
-                    float num7 = (float)((self.lizard.timeInAnimation >= self.lizard.timeToRemainInAnimation / 2 - 2) ? -1 : 2);
-                    self.drawPositions[0, 0] += Custom.DirVec(self.drawPositions[0, 0], self.lizard.bodyChunks[2].pos) * ((float)self.lizard.timeInAnimation / (float)self.lizard.lizardParams.tongueWarmUp) * 10f * num7;
-                    self.drawPositions[2, 0] += Custom.DirVec(self.drawPositions[2, 0], self.lizard.bodyChunks[0].pos) * ((float)self.lizard.timeInAnimation / (float)self.lizard.lizardParams.tongueWarmUp) * 10f * num7;
+                    float shotPull = (float)((self.lizard.timeInAnimation >= self.lizard.timeToRemainInAnimation / 2 - 2) ? -1 : 2);
+                    self.drawPositions[0, 0] += Custom.DirVec(self.drawPositions[0, 0], self.lizard.bodyChunks[2].pos) * ((float)self.lizard.timeInAnimation / (float)self.lizard.lizardParams.tongueWarmUp) * 10f * shotPull;
+                    self.drawPositions[2, 0] += Custom.DirVec(self.drawPositions[2, 0], self.lizard.bodyChunks[0].pos) * ((float)self.lizard.timeInAnimation / (float)self.lizard.lizardParams.tongueWarmUp) * 10f * shotPull;
                 }
                 if (self.flicker > 0)
                 {
@@ -2061,12 +2061,12 @@ namespace LizardCustomizer
                 {
                     self.tailDirection = Custom.DegToVec(Random.value * 360f) * Random.value;
                 }
-                float num8 = 0f;
+                float depthRotationTarget = 0f;
                 self.legsGrabbing = 0;
                 self.frontLegsGrabbing = 0;
                 self.hindLegsGrabbing = 0;
-                bool flag = true;
-                for (int num9 = 0; num9 < self.limbs.Length; num9++)
+                bool noLimbGripping = true;
+                for (int limbIndex = 0; limbIndex < self.limbs.Length; limbIndex++)
                 {
                     if (self.lizard.Consious && self.lizard.swim > 0.5f)
                     {
@@ -2076,66 +2076,66 @@ namespace LizardCustomizer
                         {
                             if (!self.lizard.salamanderLurk)
                             {
-                                Vector2 a = Custom.DirVec(self.drawPositions[2, 0], self.drawPositions[0, 0]);
-                                Vector2 b2 = Custom.PerpendicularVector(Custom.DirVec(self.drawPositions[2, 0], self.drawPositions[0, 0]));
-                                float f = (float)num9 / (float)self.limbs.Length + self.breath * 1.5f;
-                                self.limbs[num9].vel += a * Mathf.Sin(f * 3.1415927f * 2f) * 3f;
-                                if (Mathf.Sin(f * 3.1415927f * 2f) > 0f)
+                                Vector2 bodyDir = Custom.DirVec(self.drawPositions[2, 0], self.drawPositions[0, 0]);
+                                Vector2 bodyPerp = Custom.PerpendicularVector(Custom.DirVec(self.drawPositions[2, 0], self.drawPositions[0, 0]));
+                                float phase = (float)limbIndex / (float)self.limbs.Length + self.breath * 1.5f;
+                                self.limbs[limbIndex].vel += bodyDir * Mathf.Sin(phase * 3.1415927f * 2f) * 3f;
+                                if (Mathf.Sin(phase * 3.1415927f * 2f) > 0f)
                                 {
-                                    self.limbs[num9].vel *= 0.7f;
-                                    self.limbs[num9].vel += (Custom.ClosestPointOnLine(self.drawPositions[1, 0] - a, self.drawPositions[1, 0] + a, self.limbs[num9].pos) + b2 * ((num9 % 2 == 0) ? -5f : 5f) - self.limbs[num9].pos) / 5f;
+                                    self.limbs[limbIndex].vel *= 0.7f;
+                                    self.limbs[limbIndex].vel += (Custom.ClosestPointOnLine(self.drawPositions[1, 0] - bodyDir, self.drawPositions[1, 0] + bodyDir, self.limbs[limbIndex].pos) + bodyPerp * ((limbIndex % 2 == 0) ? -5f : 5f) - self.limbs[limbIndex].pos) / 5f;
                                 }
                                 else
                                 {
-                                    self.limbs[num9].vel += b2 * (0.5f + 0.5f * Mathf.Cos(f * 3.1415927f * 2f)) * 1.5f * ((num9 % 2 == 0) ? -1f : 1f);
+                                    self.limbs[limbIndex].vel += bodyPerp * (0.5f + 0.5f * Mathf.Cos(phase * 3.1415927f * 2f)) * 1.5f * ((limbIndex % 2 == 0) ? -1f : 1f);
                                 }
                             }
                         }
                         else
                         {
-                            self.limbs[num9].vel.x += Mathf.Sin(((float)num9 / (float)self.limbs.Length * ((!self.lizard.lizardParams.smoothenLegMovement) ? 0.1f : 1f) + self.breath * 2f) * 3.1415927f * 2f) * self.lizard.swim * 0.5f;
+                            self.limbs[limbIndex].vel.x += Mathf.Sin(((float)limbIndex / (float)self.limbs.Length * ((!self.lizard.lizardParams.smoothenLegMovement) ? 0.1f : 1f) + self.breath * 2f) * 3.1415927f * 2f) * self.lizard.swim * 0.5f;
                         }
                     }
-                    self.limbs[num9].Update();
-                    if (self.limbs[num9].gripCounter >= self.lizard.lizardParams.limbGripDelay)
+                    self.limbs[limbIndex].Update();
+                    if (self.limbs[limbIndex].gripCounter >= self.lizard.lizardParams.limbGripDelay)
                     {
                         self.legsGrabbing++;
-                        if (num9 < 2)
+                        if (limbIndex < 2)
                         {
                             self.frontLegsGrabbing++;
                         }
-                        else if (num9 >= self.limbs.Length - 2)
+                        else if (limbIndex >= self.limbs.Length - 2)
                         {
                             self.hindLegsGrabbing++;
                         }
                     }
-                    if (self.limbs[num9].gripCounter > 0)
+                    if (self.limbs[limbIndex].gripCounter > 0)
                     {
-                        flag = false;
+                        noLimbGripping = false;
                     }
-                    float num10 = Custom.DistanceToLine(self.limbs[num9].pos, self.limbs[num9].connection.pos, self.limbs[num9].connection.rotationChunk.pos);
-                    num10 *= ((num9 > 1) ? 1f : -1f);
-                    if (Mathf.Abs(num10) > 10f)
+                    float limbOffset = Custom.DistanceToLine(self.limbs[limbIndex].pos, self.limbs[limbIndex].connection.pos, self.limbs[limbIndex].connection.rotationChunk.pos);
+                    limbOffset *= ((limbIndex > 1) ? 1f : -1f);
+                    if (Mathf.Abs(limbOffset) > 10f)
                     {
-                        num8 += Mathf.Sign(num10);
+                        depthRotationTarget += Mathf.Sign(limbOffset);
                     }
-                    self.limbs[num9].flip = Mathf.Lerp(self.limbs[num9].flip, (num10 < 0f) ? 1f : -1f, 0.3f);
+                    self.limbs[limbIndex].flip = Mathf.Lerp(self.limbs[limbIndex].flip, (limbOffset < 0f) ? 1f : -1f, 0.3f);
                 }
-                num8 = Mathf.Clamp(num8, -1f, 1f);
+                depthRotationTarget = Mathf.Clamp(depthRotationTarget, -1f, 1f);
                 if (self.lizard.Consious)
                 {
-                    num8 = Mathf.Lerp(num8, (self.drawPositions[0, 0].x > self.drawPositions[1, 0].x) ? -1f : 1f, self.lizard.swim);
+                    depthRotationTarget = Mathf.Lerp(depthRotationTarget, (self.drawPositions[0, 0].x > self.drawPositions[1, 0].x) ? -1f : 1f, self.lizard.swim);
                 }
                 self.lastDepthRotation = self.depthRotation;
                 if (!self.lizard.Stunned || self.rotateWhileStunned)
                 {
-                    self.depthRotation = Mathf.Lerp(self.depthRotation, num8, 0.1f);
+                    self.depthRotation = Mathf.Lerp(self.depthRotation, depthRotationTarget, 0.1f);
                 }
                 self.lastHeadDepthRotation = self.headDepthRotation;
-                float num11 = Vector2.Dot((self.lookPos - self.drawPositions[0, 0]).normalized, (self.head.pos - self.drawPositions[0, 0]).normalized);
-                num11 = Mathf.InverseLerp(0f, 0.6f, Mathf.Abs(num11));
-                self.headDepthRotation = Mathf.Lerp(self.headDepthRotation, self.depthRotation * num11, 0.5f);
-                if (flag)
+                float headLookAlignment = Vector2.Dot((self.lookPos - self.drawPositions[0, 0]).normalized, (self.head.pos - self.drawPositions[0, 0]).normalized);
+                headLookAlignment = Mathf.InverseLerp(0f, 0.6f, Mathf.Abs(headLookAlignment));
+                self.headDepthRotation = Mathf.Lerp(self.headDepthRotation, self.depthRotation * headLookAlignment, 0.5f);
+                if (noLimbGripping)
                 {
                     self.noGripCounter++;
                 }
@@ -2144,33 +2144,33 @@ namespace LizardCustomizer
                     self.noGripCounter = 0;
                 }
                 self.tail[0].connectedPoint = new Vector2?(self.drawPositions[2, 0]);
-                float num12 = Mathf.Lerp(self.lizard.lizardParams.tailStiffness, 900f, self.showDominance);
+                float tailStiffness = Mathf.Lerp(self.lizard.lizardParams.tailStiffness, 900f, self.showDominance);
                 // Tail segments update from base to tip while swimming and from tip to base
                 // otherwise.
                 if (self.lizard.Consious && self.lizard.swim > 0.5f && !self.lizard.salamanderLurk)
                 {
-                    for (int k2 = 0; k2 < self.tail.Length; k2++)
+                    for (int segment = 0; segment < self.tail.Length; segment++)
                     {
-                        self.UpdateTailSegment(k2, num12);
+                        self.UpdateTailSegment(segment, tailStiffness);
                     }
                     if (DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].swim && !self.lizard.salamanderLurk)
                     {
-                        Vector2 a2 = Custom.PerpendicularVector(Custom.DirVec(self.lizard.bodyChunks[2].pos, self.lizard.bodyChunks[0].pos));
-                        self.drawPositions[0, 0] += a2 * Mathf.Sin(self.breath * 3.1415927f * 2f * 3f) * 3.5f * self.lizard.swim;
-                        self.drawPositions[1, 0] += a2 * Mathf.Sin((self.breath + 0.4f) * 3.1415927f * 2f * 3f) * 3f * self.lizard.swim;
-                        self.drawPositions[2, 0] += a2 * Mathf.Sin((self.breath + 0.8f) * 3.1415927f * 2f * 3f) * 2f * self.lizard.swim;
+                        Vector2 sideDir = Custom.PerpendicularVector(Custom.DirVec(self.lizard.bodyChunks[2].pos, self.lizard.bodyChunks[0].pos));
+                        self.drawPositions[0, 0] += sideDir * Mathf.Sin(self.breath * 3.1415927f * 2f * 3f) * 3.5f * self.lizard.swim;
+                        self.drawPositions[1, 0] += sideDir * Mathf.Sin((self.breath + 0.4f) * 3.1415927f * 2f * 3f) * 3f * self.lizard.swim;
+                        self.drawPositions[2, 0] += sideDir * Mathf.Sin((self.breath + 0.8f) * 3.1415927f * 2f * 3f) * 2f * self.lizard.swim;
                     }
                 }
                 else
                 {
-                    for (int num13 = self.tail.Length - 1; num13 >= 0; num13--)
+                    for (int segment = self.tail.Length - 1; segment >= 0; segment--)
                     {
-                        self.UpdateTailSegment(num13, num12);
+                        self.UpdateTailSegment(segment, tailStiffness);
                     }
                 }
                 
                 
-                Vector2 a3 = self.head.pos - self.head.lastPos;
+                Vector2 headMove = self.head.pos - self.head.lastPos;
                 self.head.Update();
                 if (self.lizard.grasps[0] != null && self.lizard.grasps[0].grabbed is Creature)
                 {
@@ -2178,23 +2178,23 @@ namespace LizardCustomizer
                 }
                 else if (self.lizard.Consious)
                 {
-                    Vector2 normalized = Custom.DirVec(self.drawPositions[0, 0], self.lookPos);
+                    Vector2 headDir = Custom.DirVec(self.drawPositions[0, 0], self.lookPos);
                     
                     if (self.lizard.upcomingConnections.Count > 0)
                     {
-                        normalized = Vector3.Slerp(normalized, Custom.DirVec(self.drawPositions[0, 0], self.lizard.room.MiddleOfTile(self.lizard.upcomingConnections[self.lizard.upcomingConnections.Count - 1].destinationCoord)), 0.15f + self.lizard.lizardParams.neckStiffness * 0.15f);
+                        headDir = Vector3.Slerp(headDir, Custom.DirVec(self.drawPositions[0, 0], self.lizard.room.MiddleOfTile(self.lizard.upcomingConnections[self.lizard.upcomingConnections.Count - 1].destinationCoord)), 0.15f + self.lizard.lizardParams.neckStiffness * 0.15f);
                     }
-                    float num14 = Vector2.Dot(normalized, Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]));
-                    num14 = Mathf.Clamp(-num14, 0f, 1f);
-                    num14 = 1f - num14;
-                    num14 = Mathf.Pow(num14, 3f);
-                    num14 = 1f - num14;
-                    num14 *= 1f - self.lizard.lizardParams.neckStiffness;
-                    if (num14 > 0f)
+                    float straighten = Vector2.Dot(headDir, Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]));
+                    straighten = Mathf.Clamp(-straighten, 0f, 1f);
+                    straighten = 1f - straighten;
+                    straighten = Mathf.Pow(straighten, 3f);
+                    straighten = 1f - straighten;
+                    straighten *= 1f - self.lizard.lizardParams.neckStiffness;
+                    if (straighten > 0f)
                     {
-                        normalized = Vector3.Slerp(normalized, Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]), num14);
+                        headDir = Vector3.Slerp(headDir, Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]), straighten);
                     }
-                    self.head.vel += normalized * Mathf.Lerp(6f, 2f, self.lizard.lizardParams.neckStiffness);
+                    self.head.vel += headDir * Mathf.Lerp(6f, 2f, self.lizard.lizardParams.neckStiffness);
                 }
                 if (self.lizard.tongue != null && self.lizard.tongue.Out)
                 {
@@ -2202,9 +2202,9 @@ namespace LizardCustomizer
                 }
                 self.head.ConnectToPoint(self.drawPositions[0, 0] + Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]) * 12f * self.lizard.lizardParams.headSize, self.headConnectionRad, false, 0.2f, self.owner.bodyChunks[0].vel, 0.5f, 0.1f);
                 // A head jump of more than 40 in one frame throws out one to five bubbles.
-                if (!Custom.DistLess(self.head.pos, self.head.lastPos + a3, 40f))
+                if (!Custom.DistLess(self.head.pos, self.head.lastPos + headMove, 40f))
                 {
-                    for (int num15 = 0; num15 < 1 + (int)(Mathf.InverseLerp(10f, 180f, a3.magnitude) * 4f); num15++)
+                    for (int i = 0; i < 1 + (int)(Mathf.InverseLerp(10f, 180f, headMove.magnitude) * 4f); i++)
                     {
                         if (!self.debugVisualization)
                         {
@@ -2218,7 +2218,7 @@ namespace LizardCustomizer
                 }
                 if (self.lizard.bubble > 0 || self.voiceVisualization > 0.5f)
                 {
-                    for (int num16 = 0; num16 < Random.Range(1, 1 + (int)(self.BubbleIntensity * 3f)); num16++)
+                    for (int i = 0; i < Random.Range(1, 1 + (int)(self.BubbleIntensity * 3f)); i++)
                     {
                         if (!self.debugVisualization)
                         {
@@ -2228,55 +2228,55 @@ namespace LizardCustomizer
                 }
                 if (self.lizard.tongue != null)
                 {
-                    for (int num17 = 0; num17 < self.tongue.Length; num17++)
+                    for (int tongueSegment = 0; tongueSegment < self.tongue.Length; tongueSegment++)
                     {
                         if (!self.lizard.tongue.Out)
                         {
-                            self.tongue[num17].pos = self.lizard.tongue.pos;
-                            self.tongue[num17].lastPos = self.lizard.tongue.lastPos;
-                            self.tongue[num17].vel *= 0f;
+                            self.tongue[tongueSegment].pos = self.lizard.tongue.pos;
+                            self.tongue[tongueSegment].lastPos = self.lizard.tongue.lastPos;
+                            self.tongue[tongueSegment].vel *= 0f;
                         }
                         else
                         {
-                            self.tongue[num17].Update();
-                            if (Random.value < 0.01f && self.tongue[num17].vel.magnitude > 10f)
+                            self.tongue[tongueSegment].Update();
+                            if (Random.value < 0.01f && self.tongue[tongueSegment].vel.magnitude > 10f)
                             {
-                                self.lizard.room.AddObject(new WaterDrip(self.tongue[num17].pos, self.tongue[num17].vel * Random.value, false));
+                                self.lizard.room.AddObject(new WaterDrip(self.tongue[tongueSegment].pos, self.tongue[tongueSegment].vel * Random.value, false));
                             }
-                            float num18 = (float)num17 / (float)(self.tongue.Length - 1);
-                            float num19 = Mathf.Abs((float)num17 - ((float)self.tongue.Length - 1f) / 2f) / (((float)self.tongue.Length - 1f) / 2f);
-                            float num20 = num19;
+                            float alongTongue = (float)tongueSegment / (float)(self.tongue.Length - 1);
+                            float fromMiddle = Mathf.Abs((float)tongueSegment - ((float)self.tongue.Length - 1f) / 2f) / (((float)self.tongue.Length - 1f) / 2f);
+                            float targetPull = fromMiddle;
                             if (self.lizard.tongue.state == LizardTongue.State.Retracting)
                             {
-                                num20 = 1f;
+                                targetPull = 1f;
                             }
-                            Vector2 a4 = self.drawPositions[0, 0] + (Vector2)Vector3.Slerp(Custom.DirVec(self.drawPositions[0, 0], self.lizard.tongue.graphPos[0]), Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]), Mathf.Pow(1f - num18, 1f + Mathf.Pow(self.lizard.tongue.Stretched, 2f) * 10f) * 0.5f) * Vector2.Distance(self.drawPositions[0, 0], self.lizard.tongue.graphPos[0]) * num18;
-                            self.tongue[num17].pos = Vector2.Lerp(self.tongue[num17].pos, a4, Mathf.Max(self.lizard.tongue.Stretched * 0.05f + self.lizard.tongue.SuperStretched * 0.2f, Mathf.Pow(num20, 3f)));
-                            self.tongue[num17].vel += (a4 - self.tongue[num17].pos) * (self.lizard.tongue.Stretched * 0.2f + self.lizard.tongue.SuperStretched * 0.3f);
+                            Vector2 tongueTarget = self.drawPositions[0, 0] + (Vector2)Vector3.Slerp(Custom.DirVec(self.drawPositions[0, 0], self.lizard.tongue.graphPos[0]), Custom.DirVec(self.drawPositions[1, 0], self.drawPositions[0, 0]), Mathf.Pow(1f - alongTongue, 1f + Mathf.Pow(self.lizard.tongue.Stretched, 2f) * 10f) * 0.5f) * Vector2.Distance(self.drawPositions[0, 0], self.lizard.tongue.graphPos[0]) * alongTongue;
+                            self.tongue[tongueSegment].pos = Vector2.Lerp(self.tongue[tongueSegment].pos, tongueTarget, Mathf.Max(self.lizard.tongue.Stretched * 0.05f + self.lizard.tongue.SuperStretched * 0.2f, Mathf.Pow(targetPull, 3f)));
+                            self.tongue[tongueSegment].vel += (tongueTarget - self.tongue[tongueSegment].pos) * (self.lizard.tongue.Stretched * 0.2f + self.lizard.tongue.SuperStretched * 0.3f);
                             // Tongue radius follows the chosen tongue type; type 5 and 6 keep the
                             // radius they already have.
                             if (DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].tongueType == 3 || DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].tongueType == 1)
                             {
-                                self.tongue[num17].rad = (2f + Mathf.Lerp(3f, 1f, num19) * (1f - Mathf.Pow(self.lizard.tongue.CombinedStretched, 0.5f))) / (1f + num18 * 0.5f + (self.lizard.tongue.SuperStretched + 0.5f) * 0.5f * (1f - num19));
+                                self.tongue[tongueSegment].rad = (2f + Mathf.Lerp(3f, 1f, fromMiddle) * (1f - Mathf.Pow(self.lizard.tongue.CombinedStretched, 0.5f))) / (1f + alongTongue * 0.5f + (self.lizard.tongue.SuperStretched + 0.5f) * 0.5f * (1f - fromMiddle));
                             }
                             else if (DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].tongueType == 4)
                             {
-                                self.tongue[num17].rad = (2f + 0.75f * (1f - self.lizard.tongue.CombinedStretched) + Mathf.Lerp(8f, 1f, num19) * (1f - Mathf.Pow(self.lizard.tongue.CombinedStretched, 0.5f))) / (1f + num18 * 0.5f + (self.lizard.tongue.SuperStretched + 0.5f) * 3f * (1f - num19));
+                                self.tongue[tongueSegment].rad = (2f + 0.75f * (1f - self.lizard.tongue.CombinedStretched) + Mathf.Lerp(8f, 1f, fromMiddle) * (1f - Mathf.Pow(self.lizard.tongue.CombinedStretched, 0.5f))) / (1f + alongTongue * 0.5f + (self.lizard.tongue.SuperStretched + 0.5f) * 3f * (1f - fromMiddle));
                             }
                             else if (DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].tongueType == 2)
                             {
-                                self.tongue[num17].rad = (3f + 0.5f * (1f - self.lizard.tongue.CombinedStretched) + Mathf.Lerp(8f, 1f, num19) * (1f - Mathf.Pow(self.lizard.tongue.CombinedStretched, 0.3f))) / (1f + num18 * 0.5f + (self.lizard.tongue.SuperStretched + 0.5f) * 2f * (1f - num19));
+                                self.tongue[tongueSegment].rad = (3f + 0.5f * (1f - self.lizard.tongue.CombinedStretched) + Mathf.Lerp(8f, 1f, fromMiddle) * (1f - Mathf.Pow(self.lizard.tongue.CombinedStretched, 0.3f))) / (1f + alongTongue * 0.5f + (self.lizard.tongue.SuperStretched + 0.5f) * 2f * (1f - fromMiddle));
                             }
                             
-                            self.tongue[num17].PushOutOfTerrain(self.lizard.room, self.lizard.mainBodyChunk.pos);
+                            self.tongue[tongueSegment].PushOutOfTerrain(self.lizard.room, self.lizard.mainBodyChunk.pos);
                         }
                     }
                 }
                 if (self.voiceVisualization > 0.2f)
                 {
-                    for (int num21 = 0; num21 < 3; num21++)
+                    for (int chunk = 0; chunk < 3; chunk++)
                     {
-                        self.drawPositions[num21, 0] += Custom.RNV() * 8f * Mathf.Pow(Mathf.InverseLerp(0.2f, 1f, self.voiceVisualization), 0.5f) / (float)(1 + num21);
+                        self.drawPositions[chunk, 0] += Custom.RNV() * 8f * Mathf.Pow(Mathf.InverseLerp(0.2f, 1f, self.voiceVisualization), 0.5f) / (float)(1 + chunk);
                     }
                 }
             }
