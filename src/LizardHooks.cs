@@ -1724,7 +1724,7 @@ namespace LizardCustomizer
                     }
                     if (self.tail[j].terrainContact)
                     {
-                        dragContact += 0.5f / (float)self.tail.Length;
+                        dragContact += 0.5f / self.tail.Length;
                     }
                 }
                 self.bellyDragVolume = Mathf.Lerp(self.bellyDragVolume, Mathf.Clamp(dragContact, 0f, 1f), 0.2f);
@@ -1782,7 +1782,7 @@ namespace LizardCustomizer
                             self.whiteDominanceHue -= 1f;
                         }
                         self.whiteCamoColor = Color.Lerp(self.whiteCamoColor, Custom.HSL2RGB(self.whiteDominanceHue, 1f, 0.5f), Mathf.InverseLerp(0.5f, 1f, Mathf.Pow(self.showDominance, 0.5f)) * Random.value);
-                        self.whiteCamoColorAmount = Mathf.Lerp(self.whiteCamoColorAmount, 1f - Mathf.Sin(Mathf.InverseLerp(0f, 1.1f, Mathf.Pow(self.showDominance, 0.5f)) * 3.1415927f), 0.1f);
+                        self.whiteCamoColorAmount = Mathf.Lerp(self.whiteCamoColorAmount, 1f - Mathf.Sin(Mathf.InverseLerp(0f, 1.1f, Mathf.Pow(self.showDominance, 0.5f)) * Mathf.PI), 0.1f);
                     }
                     else
                     {
@@ -1995,8 +1995,8 @@ namespace LizardCustomizer
                 
                 // Bob smoothing weight: walkBob 1 gives (4 + 7) / 2 = 5.5.
                 float bobSmoothing = (4f + 7f / self.lizard.lizardParams.walkBob) / 2f;
-                self.frontBob = (self.frontBob * bobSmoothing + (float)(self.frontLegsGrabbing - 1)) / (bobSmoothing + 1f);
-                self.hindBob = (self.hindBob * bobSmoothing + (float)(self.hindLegsGrabbing - 1)) / (bobSmoothing + 1f);
+                self.frontBob = (self.frontBob * bobSmoothing + (self.frontLegsGrabbing - 1)) / (bobSmoothing + 1f);
+                self.hindBob = (self.hindBob * bobSmoothing + (self.hindLegsGrabbing - 1)) / (bobSmoothing + 1f);
                 self.drawPositions[0, 0].y += self.frontBob * self.lizard.lizardParams.walkBob;
                 self.drawPositions[1, 0].y += (self.frontBob + self.hindBob) * self.lizard.lizardParams.walkBob * 0.5f;
                 self.drawPositions[2, 0].y += self.hindBob * self.lizard.lizardParams.walkBob;
@@ -2004,9 +2004,9 @@ namespace LizardCustomizer
                 {
                     // The tongue shot pulls head and tail together for the first half, minus two
                     // frames, then pushes them apart.
-                    float shotPull = (float)((self.lizard.timeInAnimation >= self.lizard.timeToRemainInAnimation / 2 - 2) ? -1 : 2);
-                    self.drawPositions[0, 0] += Custom.DirVec(self.drawPositions[0, 0], self.lizard.bodyChunks[2].pos) * ((float)self.lizard.timeInAnimation / (float)self.lizard.lizardParams.tongueWarmUp) * 10f * shotPull;
-                    self.drawPositions[2, 0] += Custom.DirVec(self.drawPositions[2, 0], self.lizard.bodyChunks[0].pos) * ((float)self.lizard.timeInAnimation / (float)self.lizard.lizardParams.tongueWarmUp) * 10f * shotPull;
+                    float shotPull = (self.lizard.timeInAnimation >= self.lizard.timeToRemainInAnimation / 2 - 2) ? -1 : 2;
+                    self.drawPositions[0, 0] += Custom.DirVec(self.drawPositions[0, 0], self.lizard.bodyChunks[2].pos) * ((float)self.lizard.timeInAnimation / self.lizard.lizardParams.tongueWarmUp) * 10f * shotPull;
+                    self.drawPositions[2, 0] += Custom.DirVec(self.drawPositions[2, 0], self.lizard.bodyChunks[0].pos) * ((float)self.lizard.timeInAnimation / self.lizard.lizardParams.tongueWarmUp) * 10f * shotPull;
                 }
                 if (self.flicker > 0)
                 {
@@ -2078,22 +2078,22 @@ namespace LizardCustomizer
                             {
                                 Vector2 bodyDir = Custom.DirVec(self.drawPositions[2, 0], self.drawPositions[0, 0]);
                                 Vector2 bodyPerp = Custom.PerpendicularVector(Custom.DirVec(self.drawPositions[2, 0], self.drawPositions[0, 0]));
-                                float phase = (float)limbIndex / (float)self.limbs.Length + self.breath * 1.5f;
-                                self.limbs[limbIndex].vel += bodyDir * Mathf.Sin(phase * 3.1415927f * 2f) * 3f;
-                                if (Mathf.Sin(phase * 3.1415927f * 2f) > 0f)
+                                float phase = (float)limbIndex / self.limbs.Length + self.breath * 1.5f;
+                                self.limbs[limbIndex].vel += bodyDir * Mathf.Sin(phase * Mathf.PI * 2f) * 3f;
+                                if (Mathf.Sin(phase * Mathf.PI * 2f) > 0f)
                                 {
                                     self.limbs[limbIndex].vel *= 0.7f;
                                     self.limbs[limbIndex].vel += (Custom.ClosestPointOnLine(self.drawPositions[1, 0] - bodyDir, self.drawPositions[1, 0] + bodyDir, self.limbs[limbIndex].pos) + bodyPerp * ((limbIndex % 2 == 0) ? -5f : 5f) - self.limbs[limbIndex].pos) / 5f;
                                 }
                                 else
                                 {
-                                    self.limbs[limbIndex].vel += bodyPerp * (0.5f + 0.5f * Mathf.Cos(phase * 3.1415927f * 2f)) * 1.5f * ((limbIndex % 2 == 0) ? -1f : 1f);
+                                    self.limbs[limbIndex].vel += bodyPerp * (0.5f + 0.5f * Mathf.Cos(phase * Mathf.PI * 2f)) * 1.5f * ((limbIndex % 2 == 0) ? -1f : 1f);
                                 }
                             }
                         }
                         else
                         {
-                            self.limbs[limbIndex].vel.x += Mathf.Sin(((float)limbIndex / (float)self.limbs.Length * ((!self.lizard.lizardParams.smoothenLegMovement) ? 0.1f : 1f) + self.breath * 2f) * 3.1415927f * 2f) * self.lizard.swim * 0.5f;
+                            self.limbs[limbIndex].vel.x += Mathf.Sin(((float)limbIndex / self.limbs.Length * ((!self.lizard.lizardParams.smoothenLegMovement) ? 0.1f : 1f) + self.breath * 2f) * Mathf.PI * 2f) * self.lizard.swim * 0.5f;
                         }
                     }
                     self.limbs[limbIndex].Update();
@@ -2156,9 +2156,9 @@ namespace LizardCustomizer
                     if (DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].swim && !self.lizard.salamanderLurk)
                     {
                         Vector2 sideDir = Custom.PerpendicularVector(Custom.DirVec(self.lizard.bodyChunks[2].pos, self.lizard.bodyChunks[0].pos));
-                        self.drawPositions[0, 0] += sideDir * Mathf.Sin(self.breath * 3.1415927f * 2f * 3f) * 3.5f * self.lizard.swim;
-                        self.drawPositions[1, 0] += sideDir * Mathf.Sin((self.breath + 0.4f) * 3.1415927f * 2f * 3f) * 3f * self.lizard.swim;
-                        self.drawPositions[2, 0] += sideDir * Mathf.Sin((self.breath + 0.8f) * 3.1415927f * 2f * 3f) * 2f * self.lizard.swim;
+                        self.drawPositions[0, 0] += sideDir * Mathf.Sin(self.breath * Mathf.PI * 2f * 3f) * 3.5f * self.lizard.swim;
+                        self.drawPositions[1, 0] += sideDir * Mathf.Sin((self.breath + 0.4f) * Mathf.PI * 2f * 3f) * 3f * self.lizard.swim;
+                        self.drawPositions[2, 0] += sideDir * Mathf.Sin((self.breath + 0.8f) * Mathf.PI * 2f * 3f) * 2f * self.lizard.swim;
                     }
                 }
                 else
@@ -2243,8 +2243,8 @@ namespace LizardCustomizer
                             {
                                 self.lizard.room.AddObject(new WaterDrip(self.tongue[tongueSegment].pos, self.tongue[tongueSegment].vel * Random.value, false));
                             }
-                            float alongTongue = (float)tongueSegment / (float)(self.tongue.Length - 1);
-                            float fromMiddle = Mathf.Abs((float)tongueSegment - ((float)self.tongue.Length - 1f) / 2f) / (((float)self.tongue.Length - 1f) / 2f);
+                            float alongTongue = (float)tongueSegment / (self.tongue.Length - 1);
+                            float fromMiddle = Mathf.Abs(tongueSegment - (self.tongue.Length - 1f) / 2f) / ((self.tongue.Length - 1f) / 2f);
                             float targetPull = fromMiddle;
                             if (self.lizard.tongue.state == LizardTongue.State.Retracting)
                             {
@@ -2276,7 +2276,7 @@ namespace LizardCustomizer
                 {
                     for (int chunk = 0; chunk < 3; chunk++)
                     {
-                        self.drawPositions[chunk, 0] += Custom.RNV() * 8f * Mathf.Pow(Mathf.InverseLerp(0.2f, 1f, self.voiceVisualization), 0.5f) / (float)(1 + chunk);
+                        self.drawPositions[chunk, 0] += Custom.RNV() * 8f * Mathf.Pow(Mathf.InverseLerp(0.2f, 1f, self.voiceVisualization), 0.5f) / (1 + chunk);
                     }
                 }
             }
