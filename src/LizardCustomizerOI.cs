@@ -144,7 +144,7 @@ namespace LizardCustomizer
 
 
             //---------------------------Main Tab
-            Vector2 pos = new(0, 0), size = pos;
+            Vector2 pos = new(0, 0);
 
             newLizardWarning = new OpLabel(1f, 548f, "Edits here will not apply to source file", bigText: false) { color = Color.yellow };
             Tabs[0].AddItems(newLizardWarning);
@@ -202,7 +202,6 @@ namespace LizardCustomizer
             //-----------------------Body Tab
 
             pos = new Vector2(0, 205);
-            size = pos;
 
             Tabs[BodyTab].AddItems(new OpLabel(pos.x + 5, pos.y + 280 - 1 + 95, "Body", true));
             Tabs[BodyTab].AddItems(new OpRect(pos, new Vector2(250f, 375f), 0.3f));
@@ -272,7 +271,6 @@ namespace LizardCustomizer
 
 
             pos = new Vector2(0, 70);
-            size = pos;
 
             Tabs[BodyTab].AddItems(new OpLabel(pos.x + 5, pos.y + 100 - 1 + 5, "Head", true));
             Tabs[BodyTab].AddItems(new OpRect(pos, new Vector2(250f, 105f), 0.3f));
@@ -298,7 +296,6 @@ namespace LizardCustomizer
 
 
             pos = new Vector2(340, 152);
-            size = pos;
 
             Tabs[BodyTab].AddItems(new OpLabel(pos.x + 5, pos.y + 370 - 1 + 58, "Legs", true));
             Tabs[BodyTab].AddItems(new OpRect(pos, new Vector2(260f, 428f), 0.3f));
@@ -378,7 +375,6 @@ namespace LizardCustomizer
             //-----------------------Attack Tab
 
             pos = new Vector2(0, 270);
-            size = pos;
 
             Tabs[AttackTab].AddItems(new OpLabel(pos.x + 5, pos.y + 310 - 1 + 5, "Bite", true));
             Tabs[AttackTab].AddItems(new OpRect(pos, new Vector2(250f, 310), 0.3f));
@@ -437,7 +433,6 @@ namespace LizardCustomizer
 
 
             pos = new Vector2(300, 150);
-            size = pos;
 
             Tabs[AttackTab].AddItems(new OpLabel(pos.x + 5, pos.y + 430 - 1 + -25, "Lounge", true));
             Tabs[AttackTab].AddItems(new OpRect(pos, new Vector2(300f, 430), 0.3f));
@@ -573,7 +568,6 @@ namespace LizardCustomizer
 
 
             pos = new Vector2(250, 355);
-            size = pos;
 
             Tabs[AbilitiesTab].AddItems(new OpLabel(pos.x + 5, pos.y + 225 - 1, "Vision", true));
             Tabs[AbilitiesTab].AddItems(new OpRect(pos, new Vector2(350f, 225f), 0.3f));
@@ -977,15 +971,14 @@ namespace LizardCustomizer
 
 
             pos = new Vector2(0, 0);
-            size = pos;
 
-            int i1 = 0;
-            int i2 = LizardCustomizer.addOns.Count;
+            int addOnIndex = 0;
+            int addOnCount = LizardCustomizer.addOns.Count;
 
-            while (i1 < i2)
+            while (addOnIndex < addOnCount)
             {
-                LizardCustomizer.addOns[i1].InitializeAfterOthers();
-                i1++;
+                LizardCustomizer.addOns[addOnIndex].InitializeAfterOthers();
+                addOnIndex++;
             }
         }
 
