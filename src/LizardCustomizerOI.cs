@@ -1108,14 +1108,14 @@ namespace LizardCustomizer
 
             if (!Tabs[MovementTab].isInactive)
             {
-                bool canDrop = true;
+                bool showCanDrop = true;
                 // Wall, ceiling and sand terrain have no drop option. For corridors the same
                 // checkbox is relabelled as Turn.
                 if (selectedMovement.value == "Wall" || selectedMovement.value == "Ceiling" || selectedMovement.value == "Sand")
                 {
-                    canDrop = false;
+                    showCanDrop = false;
                 }
-                if (canDrop)
+                if (showCanDrop)
                 {
                     canDropLabel.Show();
                     this.canDrop.Show();
@@ -1146,33 +1146,33 @@ namespace LizardCustomizer
             // exist, and falls back to the stock sprites with the chosen variant for each part.
             if (DataManager.defaultConfig[index].hasAtlas)
             {
-                string jaw = $"LC{DataManager.defaultConfig[index].templateName}Jaw{blink}";
-                if (Futile.atlasManager.DoesContainElementWithName(jaw))
-                    headImage[0].ChangeElement(jaw);
+                string jawSprite = $"LC{DataManager.defaultConfig[index].templateName}Jaw{blink}";
+                if (Futile.atlasManager.DoesContainElementWithName(jawSprite))
+                    headImage[0].ChangeElement(jawSprite);
                 else
                     headImage[0].ChangeElement($"LizardJaw{blink}.{this.jaw.GetValueInt()}");
 
-                string lowerTeeth = $"LC{DataManager.defaultConfig[index].templateName}LowerTeeth{blink}";
-                if (Futile.atlasManager.DoesContainElementWithName(lowerTeeth))
-                    headImage[1].ChangeElement(lowerTeeth);
+                string lowerTeethSprite = $"LC{DataManager.defaultConfig[index].templateName}LowerTeeth{blink}";
+                if (Futile.atlasManager.DoesContainElementWithName(lowerTeethSprite))
+                    headImage[1].ChangeElement(lowerTeethSprite);
                 else
                     headImage[1].ChangeElement($"LizardLowerTeeth{blink}.{this.lowerTeeth.GetValueInt()}");
 
-                string upperTeeth = $"LC{DataManager.defaultConfig[index].templateName}UpperTeeth{blink}";
-                if (Futile.atlasManager.DoesContainElementWithName(upperTeeth))
-                    headImage[2].ChangeElement(upperTeeth);
+                string upperTeethSprite = $"LC{DataManager.defaultConfig[index].templateName}UpperTeeth{blink}";
+                if (Futile.atlasManager.DoesContainElementWithName(upperTeethSprite))
+                    headImage[2].ChangeElement(upperTeethSprite);
                 else
                     headImage[2].ChangeElement($"LizardUpperTeeth{blink}.{this.upperTeeth.GetValueInt()}");
 
-                string head = $"LC{DataManager.defaultConfig[index].templateName}Head{blink}";
-                if (Futile.atlasManager.DoesContainElementWithName(head))
-                    headImage[3].ChangeElement(head);
+                string headSprite = $"LC{DataManager.defaultConfig[index].templateName}Head{blink}";
+                if (Futile.atlasManager.DoesContainElementWithName(headSprite))
+                    headImage[3].ChangeElement(headSprite);
                 else
                     headImage[3].ChangeElement($"LizardHead{blink}.{this.head.GetValueInt()}");
 
-                string eyes = $"LC{DataManager.defaultConfig[index].templateName}Eyes{blink}";
-                if (Futile.atlasManager.DoesContainElementWithName(eyes))
-                    headImage[4].ChangeElement(eyes);
+                string eyesSprite = $"LC{DataManager.defaultConfig[index].templateName}Eyes{blink}";
+                if (Futile.atlasManager.DoesContainElementWithName(eyesSprite))
+                    headImage[4].ChangeElement(eyesSprite);
                 else
                     headImage[4].ChangeElement($"LizardEyes{blink}.{this.eyes.GetValueInt()}");
 
@@ -1189,17 +1189,17 @@ namespace LizardCustomizer
             }
 
 
-            Color standardcolor = new Color(0.01f, 0.01f, 0.01f);
-            Color tacolor1;
+            Color nearBlack = new Color(0.01f, 0.01f, 0.01f);
+            Color effectColor;
 
 
             if (allowColorVariation.GetValueBool()) 
             {
-                tacolor1 = Custom.HSL2RGB(WrappedVariation(hueBaseValue.GetValueFloat(), hueMaxDeviationValue.GetValueFloat(), 0.6f, SinValue(timer * 0.01787f), SinValue(timer * 0.01212f)), 1f, WrappedVariation(lightnessBaseValue.GetValueFloat(), 0.15f, lightnessCurve.GetValueFloat(), SinValue(timer * 0.015537f), SinValue(timer * 0.017642f)));
+                effectColor = Custom.HSL2RGB(WrappedVariation(hueBaseValue.GetValueFloat(), hueMaxDeviationValue.GetValueFloat(), 0.6f, SinValue(timer * 0.01787f), SinValue(timer * 0.01212f)), 1f, WrappedVariation(lightnessBaseValue.GetValueFloat(), 0.15f, lightnessCurve.GetValueFloat(), SinValue(timer * 0.015537f), SinValue(timer * 0.017642f)));
             }
             else
             {
-                tacolor1 = Custom.hexToColor(LizardCustomizerOI.lizardCustomizerOI.standardColor.value);
+                effectColor = Custom.hexToColor(LizardCustomizerOI.lizardCustomizerOI.standardColor.value);
             }
 
             Tabs[0].colorButton = Custom.hexToColor(standardColor.value);
@@ -1207,55 +1207,55 @@ namespace LizardCustomizer
 
             // Pure black is replaced by the near-black standard before the lerp. For example,
             // white ends up at about 0.16 after the 85% lerp toward 0.01.
-            if (tacolor1 == Color.black) 
+            if (effectColor == Color.black) 
             {
-                tacolor1 = standardcolor;
+                effectColor = nearBlack;
             }
-            tacolor1 = Color.Lerp(tacolor1, standardcolor, 0.85f);
+            effectColor = Color.Lerp(effectColor, nearBlack, 0.85f);
 
-            Color tacolor2 = standardcolor;
+            Color darkColor = nearBlack;
             if (allowBodyColor.GetValueBool())
             {
-                tacolor2 = Custom.hexToColor(bodyColor.value);
+                darkColor = Custom.hexToColor(bodyColor.value);
             }
-            Color tacolor3 = tacolor2;
+            Color faceTint = darkColor;
             if (allowFaceColor.GetValueBool())
             {
-                tacolor3 = Custom.hexToColor(faceColor.value);
+                faceTint = Custom.hexToColor(faceColor.value);
             }
 
             // The skin type decides which head parts take the lit colour and which take the dark
             // body colour. The face colour, when allowed, overrides the teeth and eyes afterward.
             if (skinType.value == "LeapSkin")
             {
-                headImage[0].color = tacolor2;
-                headImage[1].color = tacolor1;
-                headImage[2].color = tacolor1;
-                headImage[3].color = tacolor2;
-                headImage[4].color = tacolor1;
+                headImage[0].color = darkColor;
+                headImage[1].color = effectColor;
+                headImage[2].color = effectColor;
+                headImage[3].color = darkColor;
+                headImage[4].color = effectColor;
             }
             else if (skinType.value == "AxolotlSkin")
             {
-                tacolor1 = Color.Lerp(new Color(0.9f, 0.9f, 0.95f), tacolor1, 0.06f);
-                headImage[0].color = tacolor1;
-                headImage[1].color = tacolor2;
-                headImage[2].color = tacolor2;
-                headImage[3].color = tacolor1;
-                headImage[4].color = tacolor2;
+                effectColor = Color.Lerp(new Color(0.9f, 0.9f, 0.95f), effectColor, 0.06f);
+                headImage[0].color = effectColor;
+                headImage[1].color = darkColor;
+                headImage[2].color = darkColor;
+                headImage[3].color = effectColor;
+                headImage[4].color = darkColor;
             }
             else
             {
-                headImage[0].color = tacolor1;
-                headImage[1].color = tacolor2;
-                headImage[2].color = tacolor2;
-                headImage[3].color = tacolor1;
-                headImage[4].color = tacolor2;
+                headImage[0].color = effectColor;
+                headImage[1].color = darkColor;
+                headImage[2].color = darkColor;
+                headImage[3].color = effectColor;
+                headImage[4].color = darkColor;
             }
             if (allowFaceColor.GetValueBool())
             {
-                headImage[1].color = tacolor3;
-                headImage[2].color = tacolor3;
-                headImage[4].color = tacolor3;
+                headImage[1].color = faceTint;
+                headImage[2].color = faceTint;
+                headImage[4].color = faceTint;
             }
 
             for (int i = 0; i < headImage.Length; i++)
@@ -1308,8 +1308,8 @@ namespace LizardCustomizer
 		/// </summary>
 		public static float WrappedVariation(float baseValue, float maxDeviation, float k, float shift, float shift2)
 		{
-			float num = baseValue + RandomDeviation(k, shift, shift2) * maxDeviation + 1;
-			return num - Mathf.Floor(num);
+			float unwrapped = baseValue + RandomDeviation(k, shift, shift2) * maxDeviation + 1;
+			return unwrapped - Mathf.Floor(unwrapped);
 		}
 		private static float RandomDeviation(float k, float shift, float shift2)
 		{
