@@ -1468,7 +1468,7 @@ namespace LizardCustomizer
             if (fileName.value != "Default")
             {
                 bool has = false;
-                int x = 0;
+                int newItemValue = 0;
                 for (int i = 0; i < selectedPacks.GetItemList().Length; i++)
                 {
                     if (selectedPacks.GetItemList()[i].name == fileName.value)
@@ -1476,10 +1476,10 @@ namespace LizardCustomizer
                         has = true;
                         break;
                     }
-                    x = i + 1;
+                    newItemValue = i + 1;
                 }
                 if (!has)
-                    selectedPacks.AddItems(false, new ListItem(fileName.value, x));
+                    selectedPacks.AddItems(false, new ListItem(fileName.value, newItemValue));
 
                 // The current widgets go into configged before the pack is written. Otherwise the
                 // pack would miss any edits made since the last config change.
@@ -1502,11 +1502,11 @@ namespace LizardCustomizer
                 for (int i = 0; i < DataManager.defaultConfig.Length; i++)
                 {
                     bool letInDefaultLizard = true;
-                    for (int i2 = 0; i2 < NewLizards.newLizards.Count; i2++)
+                    for (int newLizardIndex = 0; newLizardIndex < NewLizards.newLizards.Count; newLizardIndex++)
                     {
-                        if (NewLizards.newLizards[i2].name == DataManager.defaultConfig[i].templateName)
+                        if (NewLizards.newLizards[newLizardIndex].name == DataManager.defaultConfig[i].templateName)
                         {
-                            DataManager.configged[i] = DataManager.LoadLizardConfig(NewLizards.newLizards[i2].name, NewLizards.newLizards[i2].filePath + "/");
+                            DataManager.configged[i] = DataManager.LoadLizardConfig(NewLizards.newLizards[newLizardIndex].name, NewLizards.newLizards[newLizardIndex].filePath + "/");
                             letInDefaultLizard = false;
                             break;
                         }
@@ -1690,24 +1690,24 @@ namespace LizardCustomizer
 
 
             //Cosmetics Tab
-            Color val = Custom.hexToColor(standardColor.value);
-            DataManager.configged[index].standardColorR = val.r;
-            DataManager.configged[index].standardColorG = val.g;
-            DataManager.configged[index].standardColorB = val.b;
+            Color standardCol = Custom.hexToColor(standardColor.value);
+            DataManager.configged[index].standardColorR = standardCol.r;
+            DataManager.configged[index].standardColorG = standardCol.g;
+            DataManager.configged[index].standardColorB = standardCol.b;
             DataManager.configged[index].allowColorVariation = allowColorVariation.GetValueBool();
 
 
-            Color val2 = Custom.hexToColor(bodyColor.value);
-            DataManager.configged[index].bodyColorR = val2.r;
-            DataManager.configged[index].bodyColorG = val2.g;
-            DataManager.configged[index].bodyColorB = val2.b;
+            Color bodyCol = Custom.hexToColor(bodyColor.value);
+            DataManager.configged[index].bodyColorR = bodyCol.r;
+            DataManager.configged[index].bodyColorG = bodyCol.g;
+            DataManager.configged[index].bodyColorB = bodyCol.b;
             DataManager.configged[index].allowBodyColor = allowBodyColor.GetValueBool();
 
 
-            Color val3 = Custom.hexToColor(faceColor.value);
-            DataManager.configged[index].faceColorR = val3.r;
-            DataManager.configged[index].faceColorG = val3.g;
-            DataManager.configged[index].faceColorB = val3.b;
+            Color faceCol = Custom.hexToColor(faceColor.value);
+            DataManager.configged[index].faceColorR = faceCol.r;
+            DataManager.configged[index].faceColorG = faceCol.g;
+            DataManager.configged[index].faceColorB = faceCol.b;
             DataManager.configged[index].allowFaceColor = allowFaceColor.GetValueBool();
 
             DataManager.configged[index].geckoTail = geckoTail.GetValueBool();
@@ -1794,47 +1794,47 @@ namespace LizardCustomizer
             //Relationships Tab
             for (int i = 0; i < StaticWorld.creatureTemplates.Length; i++)
             {
-                for (int i2 = 0; i2 < DataManager.configged[index].relationshipWithType.Length; i2++)
+                for (int relIndex = 0; relIndex < DataManager.configged[index].relationshipWithType.Length; relIndex++)
                 {
-                    if (StaticWorld.creatureTemplates[i].type.ToString() == DataManager.configged[index].relationshipWithType[i2])
+                    if (StaticWorld.creatureTemplates[i].type.ToString() == DataManager.configged[index].relationshipWithType[relIndex])
                     {
-                        for (int i3 = 0; i3 < DataManager.relationshipTypeList.Count; i3++)
+                        for (int typeIndex = 0; typeIndex < DataManager.relationshipTypeList.Count; typeIndex++)
                         {
-                            if (relationships[i].meToItRel.value == DataManager.relationshipTypeList[i3].name)
+                            if (relationships[i].meToItRel.value == DataManager.relationshipTypeList[typeIndex].name)
                             {
-                                DataManager.configged[index].relationshipMeToItType[i2] = DataManager.relationshipTypeList[i3].value;
+                                DataManager.configged[index].relationshipMeToItType[relIndex] = DataManager.relationshipTypeList[typeIndex].value;
                                 break;
                             }
                         }
-                        DataManager.configged[index].relationshipMeToItIntensity[i2] = relationships[i].meToItIntensity.GetValueFloat();
+                        DataManager.configged[index].relationshipMeToItIntensity[relIndex] = relationships[i].meToItIntensity.GetValueFloat();
 
-                        for (int i3 = 0; i3 < DataManager.relationshipTypeList.Count; i3++)
+                        for (int typeIndex = 0; typeIndex < DataManager.relationshipTypeList.Count; typeIndex++)
                         {
-                            if (relationships[i].itToMeRel.value == DataManager.relationshipTypeList[i3].name)
+                            if (relationships[i].itToMeRel.value == DataManager.relationshipTypeList[typeIndex].name)
                             {
-                                DataManager.configged[index].relationshipItToMeType[i2] = DataManager.relationshipTypeList[i3].value;
+                                DataManager.configged[index].relationshipItToMeType[relIndex] = DataManager.relationshipTypeList[typeIndex].value;
                                 break;
                             }
                         }
-                        DataManager.configged[index].relationshipItToMeIntensity[i2] = relationships[i].itToMeIntensity.GetValueFloat();
+                        DataManager.configged[index].relationshipItToMeIntensity[relIndex] = relationships[i].itToMeIntensity.GetValueFloat();
 
                         // The relationship is mirrored into the other lizard's record. This
                         // lizard's "it to me" becomes that lizard's "me to it" and the reverse, so
                         // both records stay consistent. Only other customizable lizards found in
                         // configged get the mirror.
-                        for (int i3 = 0; i3 < DataManager.configged.Length; i3++)
+                        for (int otherIndex = 0; otherIndex < DataManager.configged.Length; otherIndex++)
                         {
-                            if (DataManager.configged[i3].templateName == DataManager.configged[index].relationshipWithType[i2])
+                            if (DataManager.configged[otherIndex].templateName == DataManager.configged[index].relationshipWithType[relIndex])
                             {
-                                for (int i4 = 0; i4 < DataManager.configged[i3].relationshipWithType.Length; i4++)
+                                for (int otherRelIndex = 0; otherRelIndex < DataManager.configged[otherIndex].relationshipWithType.Length; otherRelIndex++)
                                 {
-                                    if (DataManager.configged[i3].relationshipWithType[i4] == DataManager.configged[index].templateName)
+                                    if (DataManager.configged[otherIndex].relationshipWithType[otherRelIndex] == DataManager.configged[index].templateName)
                                     {
-                                        DataManager.configged[i3].relationshipMeToItType[i4] = DataManager.configged[index].relationshipItToMeType[i2];
-                                        DataManager.configged[i3].relationshipMeToItIntensity[i4] = DataManager.configged[index].relationshipItToMeIntensity[i2];
+                                        DataManager.configged[otherIndex].relationshipMeToItType[otherRelIndex] = DataManager.configged[index].relationshipItToMeType[relIndex];
+                                        DataManager.configged[otherIndex].relationshipMeToItIntensity[otherRelIndex] = DataManager.configged[index].relationshipItToMeIntensity[relIndex];
 
-                                        DataManager.configged[i3].relationshipItToMeType[i4] = DataManager.configged[index].relationshipMeToItType[i2];
-                                        DataManager.configged[i3].relationshipItToMeIntensity[i4] = DataManager.configged[index].relationshipMeToItIntensity[i2];
+                                        DataManager.configged[otherIndex].relationshipItToMeType[otherRelIndex] = DataManager.configged[index].relationshipMeToItType[relIndex];
+                                        DataManager.configged[otherIndex].relationshipItToMeIntensity[otherRelIndex] = DataManager.configged[index].relationshipMeToItIntensity[relIndex];
                                         break;
                                     }
                                 }
@@ -1873,20 +1873,20 @@ namespace LizardCustomizer
 
 
             int index = DataManager.IndexOfString(selectedLizard.value);
-            bool flag = false;
+            bool isNewLizard = false;
 
             for (int i = 0; i < NewLizards.newLizards.Count; i++)
             {
                 if (DataManager.configged[index].templateName == NewLizards.newLizards[i].name)
                 {
-                    flag = true;
+                    isNewLizard = true;
                     if (!letLoadNewLizard)
                         DataManager.configged[index] = DataManager.LoadLizardConfig(NewLizards.newLizards[i].name, "");
                     break;
                 }
             }
 
-            if (flag)
+            if (isNewLizard)
             {
                 newLizardWarning.Show();
             }
@@ -1897,7 +1897,7 @@ namespace LizardCustomizer
 
 
 
-            if (flag)
+            if (isNewLizard)
             {
                 overrideLizard.SetValueBool(DataManager.configged[index].overrideNewLizard);
             }
@@ -2109,31 +2109,31 @@ namespace LizardCustomizer
             //Relationships Tab
             for (int i = 0; i < StaticWorld.creatureTemplates.Length; i++)
             {
-                for (int i2 = 0; i2 < DataManager.configged[index].relationshipWithType.Length; i2++)
+                for (int relIndex = 0; relIndex < DataManager.configged[index].relationshipWithType.Length; relIndex++)
                 {
-                    if (StaticWorld.creatureTemplates[i].type.ToString() == DataManager.configged[index].relationshipWithType[i2])
+                    if (StaticWorld.creatureTemplates[i].type.ToString() == DataManager.configged[index].relationshipWithType[relIndex])
                     {
-                        relationships[i].withTypeLabel.text = DataManager.configged[index].relationshipWithType[i2];
+                        relationships[i].withTypeLabel.text = DataManager.configged[index].relationshipWithType[relIndex];
 
-                        for (int i3 = 0; i3 < DataManager.relationshipTypeList.Count; i3++)
+                        for (int typeIndex = 0; typeIndex < DataManager.relationshipTypeList.Count; typeIndex++)
                         {
-                            if (DataManager.configged[index].relationshipMeToItType[i2] == DataManager.relationshipTypeList[i3].value)
+                            if (DataManager.configged[index].relationshipMeToItType[relIndex] == DataManager.relationshipTypeList[typeIndex].value)
                             {
-                                relationships[i].meToItRel.value = DataManager.relationshipTypeList[i3].name;
+                                relationships[i].meToItRel.value = DataManager.relationshipTypeList[typeIndex].name;
                                 break;
                             }
                         }
-                        relationships[i].meToItIntensity.SetValueFloat(DataManager.configged[index].relationshipMeToItIntensity[i2]);
+                        relationships[i].meToItIntensity.SetValueFloat(DataManager.configged[index].relationshipMeToItIntensity[relIndex]);
 
-                        for (int i3 = 0; i3 < DataManager.relationshipTypeList.Count; i3++)
+                        for (int typeIndex = 0; typeIndex < DataManager.relationshipTypeList.Count; typeIndex++)
                         {
-                            if (DataManager.configged[index].relationshipItToMeType[i2] == DataManager.relationshipTypeList[i3].value)
+                            if (DataManager.configged[index].relationshipItToMeType[relIndex] == DataManager.relationshipTypeList[typeIndex].value)
                             {
-                                relationships[i].itToMeRel.value = DataManager.relationshipTypeList[i3].name;
+                                relationships[i].itToMeRel.value = DataManager.relationshipTypeList[typeIndex].name;
                                 break;
                             }
                         }
-                        relationships[i].itToMeIntensity.SetValueFloat(DataManager.configged[index].relationshipItToMeIntensity[i2]);
+                        relationships[i].itToMeIntensity.SetValueFloat(DataManager.configged[index].relationshipItToMeIntensity[relIndex]);
 
                         break;
                     }
