@@ -1312,55 +1312,55 @@ namespace LizardCustomizer
                 sLeaser.sprites[i].y = vector2.y - camPos.y;
             }
             
-            int num7 = self.SpriteLimbsColorStart - self.SpriteLimbsStart;
+            int limbSpriteColorOffset = self.SpriteLimbsColorStart - self.SpriteLimbsStart;
             for (int i = self.SpriteLimbsStart; i < self.SpriteLimbsEnd; i++)
             {
-                Vector2 vector3 = Vector2.Lerp(self.limbs[i - self.SpriteLimbsStart].lastPos, self.limbs[i - self.SpriteLimbsStart].pos, timeStacker);
-                int num8 = (i < self.SpriteLimbsStart + 2) ? 0 : 2;
+                Vector2 limbPos = Vector2.Lerp(self.limbs[i - self.SpriteLimbsStart].lastPos, self.limbs[i - self.SpriteLimbsStart].pos, timeStacker);
+                int limbChunk = (i < self.SpriteLimbsStart + 2) ? 0 : 2;
                 // Above four limbs the drawn chunk is limb index / 2, capped at 2, so pairs spread
                 // along the body.
                 if (self.limbs.Length > 4)
                 {
-                    num8 = Math.Min((int)((float)(i - self.SpriteLimbsStart) / 2f), 2);
+                    limbChunk = Math.Min((int)((float)(i - self.SpriteLimbsStart) / 2f), 2);
                 }
-                Vector2 vector4 = Vector2.Lerp(self.drawPositions[num8, 1], self.drawPositions[num8, 0], timeStacker);
+                Vector2 limbBasePos = Vector2.Lerp(self.drawPositions[limbChunk, 1], self.drawPositions[limbChunk, 0], timeStacker);
                 if (i < self.SpriteLimbsStart + 2)
                 {
-                    vector4 = Vector2.Lerp(vector4, Vector2.Lerp(self.drawPositions[1, 1], self.drawPositions[1, 0], timeStacker), 0.2f);
+                    limbBasePos = Vector2.Lerp(limbBasePos, Vector2.Lerp(self.drawPositions[1, 1], self.drawPositions[1, 0], timeStacker), 0.2f);
                 }
                 // The arm frame follows reach in steps of 4 * limbSize, clamped to 1..9; flip adds
                 // 0, 9 or 18 and hind legs add 27. A fully flipped hind leg at full reach is 9 +
                 // 18 + 27 = 54.
-                int num9 = (int)(Vector2.Distance(vector3, vector4) / (4f * self.lizard.lizardParams.limbSize)) + 1;
-                num9 = Custom.IntClamp(num9, 1, 9);
-                num9 += 9 * (2 - (int)Mathf.Clamp(Mathf.Abs(self.limbs[i - self.SpriteLimbsStart].flip) * 3f, 0f, 2f));
+                int armFrame = (int)(Vector2.Distance(limbPos, limbBasePos) / (4f * self.lizard.lizardParams.limbSize)) + 1;
+                armFrame = Custom.IntClamp(armFrame, 1, 9);
+                armFrame += 9 * (2 - (int)Mathf.Clamp(Mathf.Abs(self.limbs[i - self.SpriteLimbsStart].flip) * 3f, 0f, 2f));
                 if (i >= self.SpriteLimbsStart + 2)
                 {
-                    num9 += 27;
+                    armFrame += 27;
                 }
-                sLeaser.sprites[i].x = vector3.x - camPos.x;
-                sLeaser.sprites[i].y = vector3.y - camPos.y;
-                sLeaser.sprites[i].rotation = Custom.AimFromOneVectorToAnother(vector4, vector3) - 90f; // Where all the sprite are rotated
+                sLeaser.sprites[i].x = limbPos.x - camPos.x;
+                sLeaser.sprites[i].y = limbPos.y - camPos.y;
+                sLeaser.sprites[i].rotation = Custom.AimFromOneVectorToAnother(limbBasePos, limbPos) - 90f; // Where all the sprite are rotated
                 sLeaser.sprites[i].scaleY = Mathf.Sign(self.limbs[i - self.SpriteLimbsStart].flip) * self.lizard.lizardParams.limbThickness;
-                if (num9 < 10)
+                if (armFrame < 10)
                 {
-                    (sLeaser.sprites[i] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArm_0" + num9.ToString());
+                    (sLeaser.sprites[i] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArm_0" + armFrame.ToString());
                 }
                 else
                 {
-                    (sLeaser.sprites[i] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArm_" + num9.ToString());
+                    (sLeaser.sprites[i] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArm_" + armFrame.ToString());
                 }
-                sLeaser.sprites[i + num7].x = vector3.x - camPos.x;
-                sLeaser.sprites[i + num7].y = vector3.y - camPos.y;
-                sLeaser.sprites[i + num7].rotation = Custom.AimFromOneVectorToAnother(vector4, vector3) - 90f; // Where the coloring of arms are rotated
-                sLeaser.sprites[i + num7].scaleY = Mathf.Sign(self.limbs[i - self.SpriteLimbsStart].flip) * self.lizard.lizardParams.limbThickness;
-                if (num9 < 10)
+                sLeaser.sprites[i + limbSpriteColorOffset].x = limbPos.x - camPos.x;
+                sLeaser.sprites[i + limbSpriteColorOffset].y = limbPos.y - camPos.y;
+                sLeaser.sprites[i + limbSpriteColorOffset].rotation = Custom.AimFromOneVectorToAnother(limbBasePos, limbPos) - 90f; // Where the coloring of arms are rotated
+                sLeaser.sprites[i + limbSpriteColorOffset].scaleY = Mathf.Sign(self.limbs[i - self.SpriteLimbsStart].flip) * self.lizard.lizardParams.limbThickness;
+                if (armFrame < 10)
                 {
-                    (sLeaser.sprites[i + num7] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArmColor_0" + num9.ToString());
+                    (sLeaser.sprites[i + limbSpriteColorOffset] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArmColor_0" + armFrame.ToString());
                 }
                 else
                 {
-                    (sLeaser.sprites[i + num7] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArmColor_" + num9.ToString());
+                    (sLeaser.sprites[i + limbSpriteColorOffset] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardArmColor_" + armFrame.ToString());
                 }
 
                 // Limb sprites past the configured leg count are hidden, while the limbs still
@@ -1368,19 +1368,19 @@ namespace LizardCustomizer
                 if (i >= self.SpriteLimbsStart + DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].legs)
                 {
                     sLeaser.sprites[i].isVisible = false;
-                    sLeaser.sprites[i + num7].isVisible = false;
+                    sLeaser.sprites[i + limbSpriteColorOffset].isVisible = false;
                 } else
                 {
                     sLeaser.sprites[i].isVisible = true;
-                    sLeaser.sprites[i + num7].isVisible = true;
+                    sLeaser.sprites[i + limbSpriteColorOffset].isVisible = true;
                 }
             }
             if ((DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].camo || DataManager.configged[index].skinType == 4) || DataManager.configged[index].skinType == 3)
             {
                 for (int i = self.SpriteLimbsStart; i < self.SpriteLimbsEnd; i++)
                 {
-                    sLeaser.sprites[i + num7].alpha = Mathf.Sin(self.whiteCamoColorAmount * 3.1415927f) * 0.3f;
-                    sLeaser.sprites[i + num7].color = self.palette.blackColor;
+                    sLeaser.sprites[i + limbSpriteColorOffset].alpha = Mathf.Sin(self.whiteCamoColorAmount * 3.1415927f) * 0.3f;
+                    sLeaser.sprites[i + limbSpriteColorOffset].color = self.palette.blackColor;
                 }
             }
             else if (DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].skinType == 2)
@@ -1388,17 +1388,17 @@ namespace LizardCustomizer
                 for (int i = self.SpriteLimbsStart; i < self.SpriteLimbsEnd; i++)
                 {
                     if (i % 2 == 1)
-                        sLeaser.sprites[i + num7].alpha = Mathf.Lerp(0.3f, 0.1f, Mathf.Abs(Mathf.Lerp(self.lastDepthRotation, self.depthRotation, timeStacker)));
+                        sLeaser.sprites[i + limbSpriteColorOffset].alpha = Mathf.Lerp(0.3f, 0.1f, Mathf.Abs(Mathf.Lerp(self.lastDepthRotation, self.depthRotation, timeStacker)));
                     else
-                        sLeaser.sprites[i + num7].alpha = 0.3f;
-                    sLeaser.sprites[i + num7].color = (self.blackSalamander) ? self.effectColor : self.palette.blackColor;
+                        sLeaser.sprites[i + limbSpriteColorOffset].alpha = 0.3f;
+                    sLeaser.sprites[i + limbSpriteColorOffset].color = (self.blackSalamander) ? self.effectColor : self.palette.blackColor;
                 }
             }
             else
             {
                 for (int i = self.SpriteLimbsStart; i < self.SpriteLimbsEnd; i+=2)
                 {
-                    sLeaser.sprites[i + num7].alpha = Mathf.Lerp(1f, 0.3f, Mathf.Abs(Mathf.Lerp(self.lastDepthRotation, self.depthRotation, timeStacker)));
+                    sLeaser.sprites[i + limbSpriteColorOffset].alpha = Mathf.Lerp(1f, 0.3f, Mathf.Abs(Mathf.Lerp(self.lastDepthRotation, self.depthRotation, timeStacker)));
                 }
             }
             
