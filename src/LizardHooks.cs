@@ -1263,17 +1263,17 @@ namespace LizardCustomizer
                 self.ColorBody(sLeaser, self.DynamicBodyColor(0f));
             }
             float depthRot = Mathf.Lerp(self.lastHeadDepthRotation, self.headDepthRotation, timeStacker);
-            float num = Mathf.Lerp(self.lizard.lastJawOpen, self.lizard.JawOpen, timeStacker);
+            float jawOpen = Mathf.Lerp(self.lizard.lastJawOpen, self.lizard.JawOpen, timeStacker);
             if (self.lizard.JawReadyForBite && self.lizard.Consious)
             {
-                num += Random.value * 0.2f;
+                jawOpen += Random.value * 0.2f;
             }
-            num = Mathf.Lerp(
-                num, 
+            jawOpen = Mathf.Lerp(
+                jawOpen, 
                 Mathf.Lerp(self.lastVoiceVisualization, self.voiceVisualization, timeStacker) + 0.2f, 
                 Mathf.Lerp(self.lastVoiceVisualizationIntensity, self.voiceVisualizationIntensity, timeStacker) * 0.8f
             );
-            num = Mathf.Clamp(num, 0f, 1f);
+            jawOpen = Mathf.Clamp(jawOpen, 0f, 1f);
             float num2 = 5f;
             Vector2 vector = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
             vector = Vector2.Lerp(vector, Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker), 0.2f);
@@ -1426,37 +1426,37 @@ namespace LizardCustomizer
             }
 
             
-            Vector2 vector6 = Vector2.Lerp(Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker), Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker), 0.2f);
+            Vector2 headPos = Vector2.Lerp(Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker), Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker), 0.2f);
             if (self.lizard.Consious)
             {
                 if (self.lizard.bubble > 0)
                 {
-                    vector6 += Custom.DegToVec(Random.value * 360f) * 2f * self.BubbleIntensity * self.lizard.SnakeCoil;
+                    headPos += Custom.DegToVec(Random.value * 360f) * 2f * self.BubbleIntensity * self.lizard.SnakeCoil;
                 }
                 if (self.whiteFlicker > 0)
                 {
-                    vector6 += Custom.DegToVec(Random.value * 360f) * Random.value * 2f * self.lizard.SnakeCoil;
+                    headPos += Custom.DegToVec(Random.value * 360f) * Random.value * 2f * self.lizard.SnakeCoil;
                 }
                 if (self.lizard.animation == Lizard.Animation.PreySpotted || self.lizard.animation == Lizard.Animation.PreyReSpotted || self.lizard.animation == Lizard.Animation.ThreatSpotted || self.lizard.animation == Lizard.Animation.ThreatReSpotted)
                 {
-                    vector6 += Custom.DegToVec(Random.value * 360f) * Random.value * (1f + 2f * Mathf.Lerp(self.lastVoiceVisualization, self.voiceVisualization, timeStacker)) * self.lizard.SnakeCoil;
+                    headPos += Custom.DegToVec(Random.value * 360f) * Random.value * (1f + 2f * Mathf.Lerp(self.lastVoiceVisualization, self.voiceVisualization, timeStacker)) * self.lizard.SnakeCoil;
                 }
             }
-            float num10 = Custom.AimFromOneVectorToAnother(Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker), Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker));
-            Vector2 vector7 = Custom.PerpendicularVector(Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker) - Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker)).normalized;
+            float headRotation = Custom.AimFromOneVectorToAnother(Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker), Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker));
+            Vector2 jawApartDir = Custom.PerpendicularVector(Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker) - Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker)).normalized;
             for (int k = self.SpriteHeadStart; k < self.SpriteHeadEnd; k++)
             {
                 if (k > self.SpriteHeadStart + 1)
                 {
-                    sLeaser.sprites[k].x = vector6.x + vector7.x * num * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * (1f - self.lizard.lizardParams.jawOpenLowerJawFac) - camPos.x;
-                    sLeaser.sprites[k].y = vector6.y + vector7.y * num * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * (1f - self.lizard.lizardParams.jawOpenLowerJawFac) - camPos.y;
-                    sLeaser.sprites[k].rotation = num10 + self.lizard.lizardParams.jawOpenAngle * (1f - self.lizard.lizardParams.jawOpenLowerJawFac) * num * depthRot;
+                    sLeaser.sprites[k].x = headPos.x + jawApartDir.x * jawOpen * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * (1f - self.lizard.lizardParams.jawOpenLowerJawFac) - camPos.x;
+                    sLeaser.sprites[k].y = headPos.y + jawApartDir.y * jawOpen * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * (1f - self.lizard.lizardParams.jawOpenLowerJawFac) - camPos.y;
+                    sLeaser.sprites[k].rotation = headRotation + self.lizard.lizardParams.jawOpenAngle * (1f - self.lizard.lizardParams.jawOpenLowerJawFac) * jawOpen * depthRot;
                 }
                 else
                 {
-                    sLeaser.sprites[k].x = vector6.x - vector7.x * num * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * self.lizard.lizardParams.jawOpenLowerJawFac - camPos.x;
-                    sLeaser.sprites[k].y = vector6.y - vector7.y * num * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * self.lizard.lizardParams.jawOpenLowerJawFac - camPos.y;
-                    sLeaser.sprites[k].rotation = num10 - self.lizard.lizardParams.jawOpenAngle * self.lizard.lizardParams.jawOpenLowerJawFac * num * depthRot;
+                    sLeaser.sprites[k].x = headPos.x - jawApartDir.x * jawOpen * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * self.lizard.lizardParams.jawOpenLowerJawFac - camPos.x;
+                    sLeaser.sprites[k].y = headPos.y - jawApartDir.y * jawOpen * depthRot * self.lizard.lizardParams.jawOpenMoveJawsApart * self.lizard.lizardParams.jawOpenLowerJawFac - camPos.y;
+                    sLeaser.sprites[k].rotation = headRotation - self.lizard.lizardParams.jawOpenAngle * self.lizard.lizardParams.jawOpenLowerJawFac * jawOpen * depthRot;
                 }
                 sLeaser.sprites[k].scaleX = Mathf.Sign(depthRot) * self.lizard.lizardParams.headSize * self.iVars.headSize;
                 sLeaser.sprites[k].scaleY = self.lizard.lizardParams.headSize * self.iVars.headSize;
@@ -1538,7 +1538,7 @@ namespace LizardCustomizer
             {
                 if (DataManager.configged[index].skinType == 4)
                 {
-                    sLeaser.sprites[self.SpriteHeadStart + 2].color = Color.Lerp(self.palette.blackColor, new Color(0.5f, 0.5f, 0.5f), Mathf.Pow(self.blackLizardLightUpHead, 1f - 0.95f * num));
+                    sLeaser.sprites[self.SpriteHeadStart + 2].color = Color.Lerp(self.palette.blackColor, new Color(0.5f, 0.5f, 0.5f), Mathf.Pow(self.blackLizardLightUpHead, 1f - 0.95f * jawOpen));
                 }
                 sLeaser.sprites[self.SpriteHeadStart].color = self.HeadColor(timeStacker);
                 sLeaser.sprites[self.SpriteHeadStart + 3].color = self.HeadColor(timeStacker);
@@ -1601,7 +1601,7 @@ namespace LizardCustomizer
                 {
                     for (int num16 = 0; num16 < 2; num16++)
                     {
-                        Vector2 vector13 = vector6 + Custom.DirVec(vector6, Vector2.Lerp(self.eyes[num16, 1], self.eyes[num16, 0], timeStacker)) * 10000f;
+                        Vector2 vector13 = headPos + Custom.DirVec(headPos, Vector2.Lerp(self.eyes[num16, 1], self.eyes[num16, 0], timeStacker)) * 10000f;
                         Vector2 vector14 = Vector2.Lerp(self.lizard.bodyChunks[0].lastPos, self.lizard.bodyChunks[0].pos, timeStacker);
                         Vector2 vector15 = Vector2.Lerp(self.lizard.bodyChunks[1].lastPos, self.lizard.bodyChunks[1].pos, timeStacker);
                         // Eye beams are pulled back to the edge of peripheral vision, then cut
@@ -1609,15 +1609,15 @@ namespace LizardCustomizer
                         // looked-at creature.
                         if (Vector2.Dot((vector14 - vector15).normalized, (vector13 - vector15).normalized) < self.lizard.lizardParams.periferalVisionAngle)
                         {
-                            vector13 = vector6 + Custom.DegToVec(Custom.AimFromOneVectorToAnother(vector15, vector14) + self.lizard.lizardParams.periferalVisionAngle * Mathf.Sign(Custom.DistanceToLine(vector13, vector14, vector15))) * 10000f;
+                            vector13 = headPos + Custom.DegToVec(Custom.AimFromOneVectorToAnother(vector15, vector14) + self.lizard.lizardParams.periferalVisionAngle * Mathf.Sign(Custom.DistanceToLine(vector13, vector14, vector15))) * 10000f;
                         }
-                        float num17 = Vector2.Distance(vector13, vector6);
-                        Vector2 normalized5 = (vector13 - vector6).normalized;
+                        float num17 = Vector2.Distance(vector13, headPos);
+                        Vector2 normalized5 = (vector13 - headPos).normalized;
                         for (float num18 = 0f; num18 < num17; num18 += 10f)
                         {
-                            if (self.lizard.room.GetTile(vector6 + normalized5 * num18).Terrain == Room.Tile.TerrainType.Solid)
+                            if (self.lizard.room.GetTile(headPos + normalized5 * num18).Terrain == Room.Tile.TerrainType.Solid)
                             {
-                                vector13 = vector6 + normalized5 * num18;
+                                vector13 = headPos + normalized5 * num18;
                                 break;
                             }
                         }
@@ -1627,27 +1627,27 @@ namespace LizardCustomizer
                             for (int num20 = 0; num20 < self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks.Length; num20++)
                             {
                                 float num21 = Custom.CirclesCollisionTime(
-                                    vector6.x, 
-                                    vector6.y, 
+                                    headPos.x, 
+                                    headPos.y, 
                                     self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].pos.x, 
                                     self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].pos.y, 
-                                    vector13.x - vector6.x, 
-                                    vector13.y - vector6.y, 
+                                    vector13.x - headPos.x, 
+                                    vector13.y - headPos.y, 
                                     0f, 
                                     self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].rad
                                 );
                                 if (num21 > 0f && num21 < 1f)
                                 {
-                                    vector13 = Vector2.Lerp(vector6, vector13, num21);
+                                    vector13 = Vector2.Lerp(headPos, vector13, num21);
                                 }
                             }
                         }
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].scaleY = Vector2.Distance(vector6, vector13) * 0.06f;
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].scaleY = Vector2.Distance(headPos, vector13) * 0.06f;
                         sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].isVisible = true;
                         sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].alpha = Mathf.InverseLerp(0.2f, 1f, self.eyeBeamsActive);
                         sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].x = vector13.x - camPos.x;
                         sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].y = vector13.y - camPos.y;
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].rotation = Custom.AimFromOneVectorToAnother(vector13, vector6);
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].rotation = Custom.AimFromOneVectorToAnother(vector13, headPos);
                     }
                 }
                 else
