@@ -1599,25 +1599,25 @@ namespace LizardCustomizer
             {
                 if (self.eyeBeamsActive >= 0.2f)
                 {
-                    for (int num16 = 0; num16 < 2; num16++)
+                    for (int eye = 0; eye < 2; eye++)
                     {
-                        Vector2 vector13 = headPos + Custom.DirVec(headPos, Vector2.Lerp(self.eyes[num16, 1], self.eyes[num16, 0], timeStacker)) * 10000f;
-                        Vector2 vector14 = Vector2.Lerp(self.lizard.bodyChunks[0].lastPos, self.lizard.bodyChunks[0].pos, timeStacker);
-                        Vector2 vector15 = Vector2.Lerp(self.lizard.bodyChunks[1].lastPos, self.lizard.bodyChunks[1].pos, timeStacker);
+                        Vector2 beamEnd = headPos + Custom.DirVec(headPos, Vector2.Lerp(self.eyes[eye, 1], self.eyes[eye, 0], timeStacker)) * 10000f;
+                        Vector2 chunk0Pos = Vector2.Lerp(self.lizard.bodyChunks[0].lastPos, self.lizard.bodyChunks[0].pos, timeStacker);
+                        Vector2 chunk1Pos = Vector2.Lerp(self.lizard.bodyChunks[1].lastPos, self.lizard.bodyChunks[1].pos, timeStacker);
                         // Eye beams are pulled back to the edge of peripheral vision, then cut
                         // short at the first solid tile (tested every 10 units) or at the
                         // looked-at creature.
-                        if (Vector2.Dot((vector14 - vector15).normalized, (vector13 - vector15).normalized) < self.lizard.lizardParams.periferalVisionAngle)
+                        if (Vector2.Dot((chunk0Pos - chunk1Pos).normalized, (beamEnd - chunk1Pos).normalized) < self.lizard.lizardParams.periferalVisionAngle)
                         {
-                            vector13 = headPos + Custom.DegToVec(Custom.AimFromOneVectorToAnother(vector15, vector14) + self.lizard.lizardParams.periferalVisionAngle * Mathf.Sign(Custom.DistanceToLine(vector13, vector14, vector15))) * 10000f;
+                            beamEnd = headPos + Custom.DegToVec(Custom.AimFromOneVectorToAnother(chunk1Pos, chunk0Pos) + self.lizard.lizardParams.periferalVisionAngle * Mathf.Sign(Custom.DistanceToLine(beamEnd, chunk0Pos, chunk1Pos))) * 10000f;
                         }
-                        float num17 = Vector2.Distance(vector13, headPos);
-                        Vector2 normalized5 = (vector13 - headPos).normalized;
-                        for (float num18 = 0f; num18 < num17; num18 += 10f)
+                        float beamLength = Vector2.Distance(beamEnd, headPos);
+                        Vector2 beamDir = (beamEnd - headPos).normalized;
+                        for (float dist = 0f; dist < beamLength; dist += 10f)
                         {
-                            if (self.lizard.room.GetTile(headPos + normalized5 * num18).Terrain == Room.Tile.TerrainType.Solid)
+                            if (self.lizard.room.GetTile(headPos + beamDir * dist).Terrain == Room.Tile.TerrainType.Solid)
                             {
-                                vector13 = headPos + normalized5 * num18;
+                                beamEnd = headPos + beamDir * dist;
                                 break;
                             }
                         }
@@ -1626,28 +1626,28 @@ namespace LizardCustomizer
                         {
                             for (int num20 = 0; num20 < self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks.Length; num20++)
                             {
-                                float num21 = Custom.CirclesCollisionTime(
+                                float hitTime = Custom.CirclesCollisionTime(
                                     headPos.x, 
                                     headPos.y, 
                                     self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].pos.x, 
                                     self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].pos.y, 
-                                    vector13.x - headPos.x, 
-                                    vector13.y - headPos.y, 
+                                    beamEnd.x - headPos.x, 
+                                    beamEnd.y - headPos.y, 
                                     0f, 
                                     self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].rad
                                 );
-                                if (num21 > 0f && num21 < 1f)
+                                if (hitTime > 0f && hitTime < 1f)
                                 {
-                                    vector13 = Vector2.Lerp(headPos, vector13, num21);
+                                    beamEnd = Vector2.Lerp(headPos, beamEnd, hitTime);
                                 }
                             }
                         }
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].scaleY = Vector2.Distance(headPos, vector13) * 0.06f;
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].isVisible = true;
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].alpha = Mathf.InverseLerp(0.2f, 1f, self.eyeBeamsActive);
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].x = vector13.x - camPos.x;
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].y = vector13.y - camPos.y;
-                        sLeaser.sprites[self.SpriteVisionEnd - 1 - num16].rotation = Custom.AimFromOneVectorToAnother(vector13, headPos);
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - eye].scaleY = Vector2.Distance(headPos, beamEnd) * 0.06f;
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - eye].isVisible = true;
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - eye].alpha = Mathf.InverseLerp(0.2f, 1f, self.eyeBeamsActive);
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - eye].x = beamEnd.x - camPos.x;
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - eye].y = beamEnd.y - camPos.y;
+                        sLeaser.sprites[self.SpriteVisionEnd - 1 - eye].rotation = Custom.AimFromOneVectorToAnother(beamEnd, headPos);
                     }
                 }
                 else
