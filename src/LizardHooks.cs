@@ -1277,7 +1277,7 @@ namespace LizardCustomizer
             float num2 = 5f;
             Vector2 vector = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
             vector = Vector2.Lerp(vector, Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker), 0.2f);
-            float num3 = (Mathf.Sin(Mathf.Lerp(self.lastBreath, self.breath, timeStacker) * 3.1415927f * 2f) + 1f) * 0.5f * Mathf.Pow(1f - self.lizard.AI.runSpeed, 2f);
+            float breathFac = (Mathf.Sin(Mathf.Lerp(self.lastBreath, self.breath, timeStacker) * Mathf.PI * 2f) + 1f) * 0.5f * Mathf.Pow(1f - self.lizard.AI.runSpeed, 2f);
             
             for (int i = self.SpriteBodyCirclesStart; i < self.SpriteBodyCirclesEnd - 1; i++)
             {
@@ -1296,7 +1296,7 @@ namespace LizardCustomizer
                 }
                 // Breathing swells the front circles more, by (3 - i) * 10% at full breath, and
                 // circle 0 by half that.
-                num5 *= 1f + num3 * (float)(3 - i) * 0.1f * ((i == 0) ? 0.5f : 1f);
+                num5 *= 1f + breathFac * (3 - i) * 0.1f * ((i == 0) ? 0.5f : 1f);
                 num5 *= self.iVars.fatness;
                 Vector2 normalized = (vector - vector2).normalized;
                 Vector2 a = Custom.PerpendicularVector(normalized);
@@ -1321,7 +1321,7 @@ namespace LizardCustomizer
                 // along the body.
                 if (self.limbs.Length > 4)
                 {
-                    limbChunk = Math.Min((int)((float)(i - self.SpriteLimbsStart) / 2f), 2);
+                    limbChunk = Math.Min((int)((i - self.SpriteLimbsStart) / 2f), 2);
                 }
                 Vector2 limbBasePos = Vector2.Lerp(self.drawPositions[limbChunk, 1], self.drawPositions[limbChunk, 0], timeStacker);
                 if (i < self.SpriteLimbsStart + 2)
@@ -1379,7 +1379,7 @@ namespace LizardCustomizer
             {
                 for (int i = self.SpriteLimbsStart; i < self.SpriteLimbsEnd; i++)
                 {
-                    sLeaser.sprites[i + limbSpriteColorOffset].alpha = Mathf.Sin(self.whiteCamoColorAmount * 3.1415927f) * 0.3f;
+                    sLeaser.sprites[i + limbSpriteColorOffset].alpha = Mathf.Sin(self.whiteCamoColorAmount * Mathf.PI) * 0.3f;
                     sLeaser.sprites[i + limbSpriteColorOffset].color = self.palette.blackColor;
                 }
             }
@@ -1585,7 +1585,7 @@ namespace LizardCustomizer
                     {
                         for (int n = 0; n < (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).verticeColors.Length; n++)
                         {
-                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).verticeColors[n] = Color.Lerp(self.HeadColor(timeStacker), self.palette.blackColor, Mathf.InverseLerp(0f, (float)((sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).verticeColors.Length - 1), (float)n));
+                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).verticeColors[n] = Color.Lerp(self.HeadColor(timeStacker), self.palette.blackColor, Mathf.InverseLerp(0f, (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).verticeColors.Length - 1, n));
                         }
                     }
                 }
