@@ -130,21 +130,21 @@ namespace LizardCustomizer
                 {
                     // Urgency 0.2..0.8 maps to 0..1, multiplied by the square root of the danger;
                     // for example urgency 0.5, danger 0.64 and aggression 1 give 0.5 * 0.8 = 0.4.
-                    float num = Mathf.InverseLerp(0.2f, 0.8f, self.friendTracker.Urgency) * Mathf.Pow(dRelation.trackerRep.representedCreature.creatureTemplate.dangerousToPlayer * ((!(self.friendTracker.friend is Player)) ? 1f : dRelation.trackerRep.representedCreature.abstractAI.RealAI.CurrentPlayerAggression(self.friendTracker.friend.abstractCreature)), 0.5f);
+                    float attackWeight = Mathf.InverseLerp(0.2f, 0.8f, self.friendTracker.Urgency) * Mathf.Pow(dRelation.trackerRep.representedCreature.creatureTemplate.dangerousToPlayer * ((!(self.friendTracker.friend is Player)) ? 1f : dRelation.trackerRep.representedCreature.abstractAI.RealAI.CurrentPlayerAggression(self.friendTracker.friend.abstractCreature)), 0.5f);
                     // The weight is full within 7 tiles of the friend and falls to zero at 30
                     // tiles.
-                    num *= Mathf.InverseLerp(30f, 7f, Custom.WorldCoordFloatDist(self.friendTracker.friend.abstractCreature.pos, dRelation.trackerRep.BestGuessForPosition()));
+                    attackWeight *= Mathf.InverseLerp(30f, 7f, Custom.WorldCoordFloatDist(self.friendTracker.friend.abstractCreature.pos, dRelation.trackerRep.BestGuessForPosition()));
                     // A threat farther from the friend than the lizard itself is has its weight
                     // halved.
                     if (!Custom.DistLess(self.friendTracker.friend.abstractCreature.pos, dRelation.trackerRep.BestGuessForPosition(), Custom.WorldCoordFloatDist(self.creature.pos, self.friendTracker.friend.abstractCreature.pos)))
                     {
-                        num *= 0.5f;
+                        attackWeight *= 0.5f;
                     }
                     // An attack replaces a static Eats relationship only when its weight beats the
                     // Eats intensity.
-                    if (num > 0f && (self.StaticRelationship(dRelation.trackerRep.representedCreature).type != CreatureTemplate.Relationship.Type.Eats || self.StaticRelationship(dRelation.trackerRep.representedCreature).intensity < num))
+                    if (attackWeight > 0f && (self.StaticRelationship(dRelation.trackerRep.representedCreature).type != CreatureTemplate.Relationship.Type.Eats || self.StaticRelationship(dRelation.trackerRep.representedCreature).intensity < attackWeight))
                     {
-                        return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Attacks, num);
+                        return new CreatureTemplate.Relationship(CreatureTemplate.Relationship.Type.Attacks, attackWeight);
                     }
                 }
                 // When no attack applies, the dynamic result is thrown away and replaced by a copy
@@ -250,17 +250,17 @@ namespace LizardCustomizer
             {
                 return;
             }
-            float num = self.lungs;
+            float savedLungs = self.lungs;
             if (DataManager.configged[index].swim)
             {
-                num = 1f;
+                savedLungs = 1f;
             }
             // A swimming breed's lungs are written back full after orig, so it never loses air
             // during the update; other breeds keep what orig makes of them.
             orig(self, eu);
             if (DataManager.configged[index].swim)
             {
-                self.lungs = num;
+                self.lungs = savedLungs;
             }
         }
         
@@ -296,19 +296,19 @@ namespace LizardCustomizer
                 else
                 {
                     self.salamanderLurk = false;
-                    Vector2 b = new Vector2(0f, 0f);
+                    Vector2 swimDir = new Vector2(0f, 0f);
                     if (!self.AI.pathFinder.GetDestination.NodeDefined && self.AI.pathFinder.GetDestination.room == self.room.abstractRoom.index && self.room.GetTile(self.AI.pathFinder.GetDestination).AnyWater && self.room.VisualContact(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.AI.pathFinder.GetDestination)))
                     {
-                        b = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.AI.pathFinder.GetDestination));
+                        swimDir = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.AI.pathFinder.GetDestination));
                         if (self.safariControlled)
                         {
                             if (!self.inputWithoutDiagonals.HasValue || !self.inputWithoutDiagonals.Value.AnyDirectionalInput)
                             {
-                                b = Vector2.zero;
+                                swimDir = Vector2.zero;
                             }
                             else
                             {
-                                b = new Vector2((float)self.inputWithoutDiagonals.Value.x, (float)self.inputWithoutDiagonals.Value.y).normalized;
+                                swimDir = new Vector2(self.inputWithoutDiagonals.Value.x, self.inputWithoutDiagonals.Value.y).normalized;
                             }
                         }
                     }
@@ -323,38 +323,38 @@ namespace LizardCustomizer
                             self.followingConnection = default(MovementConnection);
                             if (self.inputWithoutDiagonals != null && self.inputWithoutDiagonals.Value.AnyDirectionalInput)
                             {
-                                self.followingConnection = new MovementConnection(MovementConnection.MovementType.Standard, self.room.GetWorldCoordinate(self.mainBodyChunk.pos), self.room.GetWorldCoordinate(self.mainBodyChunk.pos + new Vector2((float)self.inputWithoutDiagonals.Value.x, (float)self.inputWithoutDiagonals.Value.y) * 40f), 2);
+                                self.followingConnection = new MovementConnection(MovementConnection.MovementType.Standard, self.room.GetWorldCoordinate(self.mainBodyChunk.pos), self.room.GetWorldCoordinate(self.mainBodyChunk.pos + new Vector2(self.inputWithoutDiagonals.Value.x, self.inputWithoutDiagonals.Value.y) * 40f), 2);
                             }
                         }
                         if (self.followingConnection != default(MovementConnection))
                         {
-                            b = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.followingConnection.destinationCoord));
+                            swimDir = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.followingConnection.destinationCoord));
                             if (ModManager.MMF && !self.room.GetTile(self.AI.pathFinder.GetDestination).AnyWater && self.Submersion >= 1f)
                             {
-                                b = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.mainBodyChunk.pos));
+                                swimDir = Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.mainBodyChunk.pos));
                                 if (self.AI.pathFinder.DestInRoom)
                                 {
-                                    b += Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.AI.pathFinder.GetDestination));
-                                    b += new Vector2(0f, -1f);
+                                    swimDir += Custom.DirVec(self.mainBodyChunk.pos, self.room.MiddleOfTile(self.AI.pathFinder.GetDestination));
+                                    swimDir += new Vector2(0f, -1f);
                                 }
                             }
                         }
                     }
-                    float num = 1f;
+                    float swimStrength = 1f;
                     if (ModManager.DLCShared && self.abstractCreature.creatureTemplate.type == DLCSharedEnums.CreatureTemplateType.EelLizard)
                     {
                         if (self.abstractCreature.controlled)
                         {
-                            num = 2.6f;
+                            swimStrength = 2.6f;
                         }
                         else
                         {
-                            num = 1.4f;
+                            swimStrength = 1.4f;
                         }
                     }
-                    b *= num;
-                    self.mainBodyChunk.vel += b * 1.3f * Mathf.Lerp(0.5f, 1f, self.AI.runSpeed) * (self.room.GetTile(self.mainBodyChunk.pos).WaterSurface ? 0.7f : 1f);
-                    self.bodyChunks[1].vel -= b * 0.3f * Mathf.Lerp(0.5f, 1f, self.AI.runSpeed) * (self.room.GetTile(self.mainBodyChunk.pos).WaterSurface ? 0.7f : 1f);
+                    swimDir *= swimStrength;
+                    self.mainBodyChunk.vel += swimDir * 1.3f * Mathf.Lerp(0.5f, 1f, self.AI.runSpeed) * (self.room.GetTile(self.mainBodyChunk.pos).WaterSurface ? 0.7f : 1f);
+                    self.bodyChunks[1].vel -= swimDir * 0.3f * Mathf.Lerp(0.5f, 1f, self.AI.runSpeed) * (self.room.GetTile(self.mainBodyChunk.pos).WaterSurface ? 0.7f : 1f);
                 }
             }
             else
@@ -646,14 +646,14 @@ namespace LizardCustomizer
             // orig would add is left out.
             if (self.obstacleTracker != null)
             {
-                int num = self.obstacleTracker.ObstacleWarning(connection); // obstacles
+                int obstacleWarning = self.obstacleTracker.ObstacleWarning(connection); // obstacles
                 // Obstacle cost grows with the cube of the warning: warning 2 costs 2^3 * 5 = 40.
-                cost += new PathCost(Mathf.Pow((float)num, 3f) * 5f, PathCost.Legality.Allowed);
+                cost += new PathCost(Mathf.Pow(obstacleWarning, 3f) * 5f, PathCost.Legality.Allowed);
             }
             if (self.threatTracker != null && self.threatTracker.Utility() > 0f)
             {
-                float num2 = self.threatTracker.ThreatOfTile(connection.destinationCoord, true); // evading creatures
-                cost += new PathCost(Mathf.Pow(num2, 3f) * 2f * Mathf.Pow(self.fear, 0.5f), PathCost.Legality.Allowed);
+                float threat = self.threatTracker.ThreatOfTile(connection.destinationCoord, true); // evading creatures
+                cost += new PathCost(Mathf.Pow(threat, 3f) * 2f * Mathf.Pow(self.fear, 0.5f), PathCost.Legality.Allowed);
             }
             // threatTracker is not null-checked here as it is above, so this line depends on fear
             // staying at or below 0.2 whenever there is no threat tracker.
@@ -789,12 +789,12 @@ namespace LizardCustomizer
             }
             // The flicker rises by 0.25 per frame and falls by 0.025, so it fills in four frames
             // and takes forty to fade.
-            float num = Mathf.InverseLerp(0f, 14f, (float)self.communicating);
-            if (self.commFlicker < num) {
-                self.commFlicker = Mathf.Min(num, self.commFlicker + 0.25f);
+            float targetFlicker = Mathf.InverseLerp(0f, 14f, self.communicating);
+            if (self.commFlicker < targetFlicker) {
+                self.commFlicker = Mathf.Min(targetFlicker, self.commFlicker + 0.25f);
             } else
             {
-                self.commFlicker =Mathf.Max(num, self.commFlicker - 0.025f);
+                self.commFlicker =Mathf.Max(targetFlicker, self.commFlicker - 0.025f);
             }
             for (int i = 0; i < self.lizard.room.abstractRoom.creatures.Count; i++)
             {
