@@ -932,60 +932,60 @@ namespace LizardCustomizer
             }
             // Blink is a sine wave raised to a higher power as excitement rises: excitement 0
             // gives exponent 1.5, excitement 1 gives 3.
-            float num = 1f - Mathf.Pow(0.5f + 0.5f * Mathf.Sin(Mathf.Lerp(self.lastBlink, self.blink, timeStacker) * 2f * 3.1415927f), 1.5f + self.lizard.AI.excitement * 1.5f);
+            float headColorBlend = 1f - Mathf.Pow(0.5f + 0.5f * Mathf.Sin(Mathf.Lerp(self.lastBlink, self.blink, timeStacker) * 2f * Mathf.PI), 1.5f + self.lizard.AI.excitement * 1.5f);
             if (self.headColorSetter != 0f)
             {
-                num = Mathf.Lerp(num, (self.headColorSetter <= 0f) ? 0f : 1f, Mathf.Abs(self.headColorSetter));
+                headColorBlend = Mathf.Lerp(headColorBlend, (self.headColorSetter <= 0f) ? 0f : 1f, Mathf.Abs(self.headColorSetter));
             }
             if (self.flicker > 10)
             {
-                num = self.flickerColor;
+                headColorBlend = self.flickerColor;
             }
-            num = Mathf.Lerp(num, Mathf.Pow(Mathf.Lerp(self.lastVoiceVisualization, self.voiceVisualization, timeStacker), 0.75f), Mathf.Lerp(self.lastVoiceVisualizationIntensity, self.voiceVisualizationIntensity, timeStacker));
-            return Color.Lerp(MyHeadColor1(self, index), MyHeadColor2(self, index), num);
+            headColorBlend = Mathf.Lerp(headColorBlend, Mathf.Pow(Mathf.Lerp(self.lastVoiceVisualization, self.voiceVisualization, timeStacker), 0.75f), Mathf.Lerp(self.lastVoiceVisualizationIntensity, self.voiceVisualizationIntensity, timeStacker));
+            return Color.Lerp(MyHeadColor1(self, index), MyHeadColor2(self, index), headColorBlend);
         }
         public static Color MyHeadColor1(LizardGraphics self, int liz)
         {
-            Color white = self.palette.blackColor;
+            Color headColor = self.palette.blackColor;
             if (DataManager.configged[liz].skinType == 4)
             {
-                white = Color.Lerp(self.palette.blackColor, new Color(0.5f, 0.5f, 0.5f), self.blackLizardLightUpHead);
+                headColor = Color.Lerp(self.palette.blackColor, new Color(0.5f, 0.5f, 0.5f), self.blackLizardLightUpHead);
             }
             if (DataManager.configged[liz].skinType == 2)
             {
-                white = self.SalamanderColor;
+                headColor = self.SalamanderColor;
             }
             if (self.snowAccCosmetic != null)
             {
-                white = Color.Lerp(white, self.effectColor, Mathf.Min(1f, self.snowAccCosmetic.DebrisSaturation * 1.5f));
+                headColor = Color.Lerp(headColor, self.effectColor, Mathf.Min(1f, self.snowAccCosmetic.DebrisSaturation * 1.5f));
             }
             if (DataManager.configged[liz].camo)
             {
-                return Color.Lerp(white, self.whiteCamoColor, self.whiteCamoColorAmount);
+                return Color.Lerp(headColor, self.whiteCamoColor, self.whiteCamoColorAmount);
             }
-            return white;
+            return headColor;
         }
         public static Color MyHeadColor2(LizardGraphics self, int liz)
         {
-            Color white = self.effectColor;
+            Color headColor = self.effectColor;
             if (DataManager.configged[liz].skinType == 4)
             {
-                white = Color.Lerp(self.palette.blackColor, new Color(0.5f, 0.5f, 0.5f), self.blackLizardLightUpHead);
+                headColor = Color.Lerp(self.palette.blackColor, new Color(0.5f, 0.5f, 0.5f), self.blackLizardLightUpHead);
             }
             if (DataManager.configged[liz].skinType == 2)
             {
-                white = self.SalamanderColor;
+                headColor = self.SalamanderColor;
             }
             if (DataManager.configged[liz].camo)
             {
-                return Color.Lerp(white, self.whiteCamoColor, self.whiteCamoColorAmount);
+                return Color.Lerp(headColor, self.whiteCamoColor, self.whiteCamoColorAmount);
             }
-            return white;
+            return headColor;
         }
 
         public static void LizardGraphics_ApplyPalette(On.LizardGraphics.orig_ApplyPalette orig, LizardGraphics self, RoomCamera.SpriteLeaser sLeaser, RoomCamera rCam, RoomPalette palette)
         {
-            Color white = palette.blackColor;
+            Color paletteBlack = palette.blackColor;
             int index = DataManager.IndexOfType(self.lizard.Template.type);
             if (DataManager.configged[index].dontOverride)
             {
@@ -1044,13 +1044,13 @@ namespace LizardCustomizer
                     {
                         // A black face colour falls back to the room palette's original black,
                         // read before the body colour was put in.
-                        sLeaser.sprites[self.SpriteHeadStart + 1].color = white;
-                        sLeaser.sprites[self.SpriteHeadStart + 2].color = white;
-                        sLeaser.sprites[self.SpriteHeadStart + 4].color = white;
+                        sLeaser.sprites[self.SpriteHeadStart + 1].color = paletteBlack;
+                        sLeaser.sprites[self.SpriteHeadStart + 2].color = paletteBlack;
+                        sLeaser.sprites[self.SpriteHeadStart + 4].color = paletteBlack;
                         if (self.lizard.tongue != null)
                             {
-                            sLeaser.sprites[self.SpriteTongueStart].color = white;
-                            sLeaser.sprites[self.SpriteTongueStart + 1].color = white;
+                            sLeaser.sprites[self.SpriteTongueStart].color = paletteBlack;
+                            sLeaser.sprites[self.SpriteTongueStart + 1].color = paletteBlack;
                         }
                     }
                 }
@@ -1064,7 +1064,7 @@ namespace LizardCustomizer
                     {
                         // Tail vertices come in pairs with the same colour; i / 2 * 2 is integer
                         // division, so the pair index sets the spot along the tail.
-                        float f = i / 2 * 2f / (float)((sLeaser.sprites[self.SpriteTail] as TriangleMesh).verticeColors.Length - 1);
+                        float f = i / 2 * 2f / ((sLeaser.sprites[self.SpriteTail] as TriangleMesh).verticeColors.Length - 1);
                         (sLeaser.sprites[self.SpriteTail] as TriangleMesh).verticeColors[i] = self.BodyColor(Mathf.Lerp(self.bodyLength / self.BodyAndTailLength, 1f, f));
                     }
                 }
@@ -1102,32 +1102,32 @@ namespace LizardCustomizer
             {
                 if (self.lizard.tongue != null)
                 {
-                    FSprite fsprite = new FSprite("Circle20", true);
-                    sLeaser.sprites[self.SpriteTongueStart + 1] = fsprite;
-                    fsprite.anchorY = 0f;
+                    FSprite tongueTip = new FSprite("Circle20", true);
+                    sLeaser.sprites[self.SpriteTongueStart + 1] = tongueTip;
+                    tongueTip.anchorY = 0f;
                     // Four triangles per tongue segment, plus a closing triangle at the tip.
-                    TriangleMesh.Triangle[] array4 = new TriangleMesh.Triangle[(self.tongue.Length - 1) * 4 + 1];
-                    for (int index2 = 0; index2 < self.tongue.Length - 1; index2++)
+                    TriangleMesh.Triangle[] tongueTriangles = new TriangleMesh.Triangle[(self.tongue.Length - 1) * 4 + 1];
+                    for (int segment = 0; segment < self.tongue.Length - 1; segment++)
                     {
-                        int num2 = index2 * 4;
-                        for (int index3 = 0; index3 < 4; index3++)
+                        int firstVertex = segment * 4;
+                        for (int triangle = 0; triangle < 4; triangle++)
                         {
-                            array4[num2 + index3] = new TriangleMesh.Triangle(num2 + index3, num2 + index3 + 1, num2 + index3 + 2);
+                            tongueTriangles[firstVertex + triangle] = new TriangleMesh.Triangle(firstVertex + triangle, firstVertex + triangle + 1, firstVertex + triangle + 2);
                         }
                     }
-                    array4[(self.tongue.Length - 1) * 4] = new TriangleMesh.Triangle((self.tongue.Length - 1) * 4, (self.tongue.Length - 1) * 4 + 1, (self.tongue.Length - 1) * 4 + 2);
-                    TriangleMesh triangleMesh2 = new TriangleMesh("Futile_White", array4, DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].skinType == 3, false);
-                    sLeaser.sprites[self.SpriteTongueStart] = triangleMesh2;
+                    tongueTriangles[(self.tongue.Length - 1) * 4] = new TriangleMesh.Triangle((self.tongue.Length - 1) * 4, (self.tongue.Length - 1) * 4 + 1, (self.tongue.Length - 1) * 4 + 2);
+                    TriangleMesh tongueMesh = new TriangleMesh("Futile_White", tongueTriangles, DataManager.configged[DataManager.IndexOfType(self.lizard.Template.type)].skinType == 3, false);
+                    sLeaser.sprites[self.SpriteTongueStart] = tongueMesh;
                 }
                 
-                for (int l2 = self.SpriteHeadStart; l2 < self.SpriteHeadEnd; l2++)
+                for (int spriteIndex = self.SpriteHeadStart; spriteIndex < self.SpriteHeadEnd; spriteIndex++)
                 {
                     // headGraphics[3] == 1 puts the head anchor lower, 0.55 instead of 0.7.
-                    FSprite fsprite2 = new FSprite("pixel")
+                    FSprite headSprite = new FSprite("pixel")
                     {
                         anchorY = DataManager.configged[index].headGraphics[3] != 1 ? 0.7f : 0.55f
                     };
-                    sLeaser.sprites[l2] = fsprite2;
+                    sLeaser.sprites[spriteIndex] = headSprite;
                 }
                 if (DataManager.configged[index].headGraphics[4] == 3)
                 {
