@@ -2317,14 +2317,14 @@ namespace LizardCustomizer
             }
             // Past the body, tail colouring starts at tailColorationStart and is full at 95% of
             // the tail, shaped by the breed exponent and the tailColor ivar.
-            float num = Mathf.InverseLerp(self.bodyLength / self.BodyAndTailLength, 1f, f);
-            float num2 = Mathf.Clamp(Mathf.InverseLerp(self.lizard.lizardParams.tailColorationStart, 0.95f, num), 0f, 1f);
-            num2 = Mathf.Pow(num2, self.lizard.lizardParams.tailColorationExponent) * self.iVars.tailColor;
+            float tailFraction = Mathf.InverseLerp(self.bodyLength / self.BodyAndTailLength, 1f, f);
+            float tailColoration = Mathf.Clamp(Mathf.InverseLerp(self.lizard.lizardParams.tailColorationStart, 0.95f, tailFraction), 0f, 1f);
+            tailColoration = Mathf.Pow(tailColoration, self.lizard.lizardParams.tailColorationExponent) * self.iVars.tailColor;
             if (DataManager.configged[index].skinType == 7 || DataManager.configged[index].skinType == 8)
             {
-                return Color.Lerp(self.ivarBodyColor, self.effectColor, num2);
+                return Color.Lerp(self.ivarBodyColor, self.effectColor, tailColoration);
             }
-            return Color.Lerp(self.palette.blackColor, self.effectColor, num2);
+            return Color.Lerp(self.palette.blackColor, self.effectColor, tailColoration);
         }
 
         public static Color LizardGraphics_DynamicBodyColor(On.LizardGraphics.orig_DynamicBodyColor orig, LizardGraphics self, float f)
@@ -2413,7 +2413,7 @@ namespace LizardCustomizer
             for (int i = 0; i < 2; i++)
             {
                 // Ring colours are read at 6% and 18% of body length.
-                float f = 0.06f + 0.12f * (float)i;
+                float f = 0.06f + 0.12f * i;
                 for (int j = 0; j < 2; j++)
                 {
                     sLeaser.sprites[self.RingSprite(i, j, 1)].color = self.lGraphics.BodyColor(f);
@@ -2430,8 +2430,8 @@ namespace LizardCustomizer
             }
             for (int i = self.startSprite + self.bumps - 1; i >= self.startSprite; i--)
             {
-                float num = Mathf.InverseLerp((float)self.startSprite, (float)(self.startSprite + self.bumps - 1), (float)i);
-                sLeaser.sprites[i].color = self.lGraphics.BodyColor(Mathf.Lerp(0.05f, (float)self.spineLength / self.lGraphics.BodyAndTailLength, num));
+                float bumpFraction = Mathf.InverseLerp(self.startSprite, self.startSprite + self.bumps - 1, i);
+                sLeaser.sprites[i].color = self.lGraphics.BodyColor(Mathf.Lerp(0.05f, self.spineLength / self.lGraphics.BodyAndTailLength, bumpFraction));
             }
         }
         
@@ -2446,7 +2446,7 @@ namespace LizardCustomizer
             {
                 for (int k = 0; k < self.scales.GetLength(0); k++)
                 {
-                    sLeaser.sprites[self.ScaleSprite(k, j)].color = self.lGraphics.BodyColor(0.025f + (0.025f + 0.15f * (float)j) * self.posSqueeze);
+                    sLeaser.sprites[self.ScaleSprite(k, j)].color = self.lGraphics.BodyColor(0.025f + (0.025f + 0.15f * j) * self.posSqueeze);
                 }
             }
         }
