@@ -1229,26 +1229,26 @@ namespace LizardCustomizer
             if (DataManager.configged[index].camo)
             {
                 self.ColorBody(sLeaser, self.DynamicBodyColor(0f));
-                Color color = rCam.PixelColorAtCoordinate(self.lizard.mainBodyChunk.pos);
-                Color color2 = rCam.PixelColorAtCoordinate(self.lizard.bodyChunks[1].pos);
-                Color color3 = rCam.PixelColorAtCoordinate(self.lizard.bodyChunks[2].pos);
+                Color chunk0Color = rCam.PixelColorAtCoordinate(self.lizard.mainBodyChunk.pos);
+                Color chunk1Color = rCam.PixelColorAtCoordinate(self.lizard.bodyChunks[1].pos);
+                Color chunk2Color = rCam.PixelColorAtCoordinate(self.lizard.bodyChunks[2].pos);
                 // The camo pick-up colour is any colour two of the three body points share; if all
                 // three differ it is their average.
-                if (color == color2)
+                if (chunk0Color == chunk1Color)
                 {
-                    self.whitePickUpColor = color;
+                    self.whitePickUpColor = chunk0Color;
                 }
-                else if (color2 == color3)
+                else if (chunk1Color == chunk2Color)
                 {
-                    self.whitePickUpColor = color2;
+                    self.whitePickUpColor = chunk1Color;
                 }
-                else if (color3 == color)
+                else if (chunk2Color == chunk0Color)
                 {
-                    self.whitePickUpColor = color3;
+                    self.whitePickUpColor = chunk2Color;
                 }
                 else
                 {
-                    self.whitePickUpColor = (color + color2 + color3) / 3f;
+                    self.whitePickUpColor = (chunk0Color + chunk1Color + chunk2Color) / 3f;
                 }
                 // -1 marks camo that has never been sampled, so the first sample sets the colour
                 // at full strength.
@@ -1274,42 +1274,42 @@ namespace LizardCustomizer
                 Mathf.Lerp(self.lastVoiceVisualizationIntensity, self.voiceVisualizationIntensity, timeStacker) * 0.8f
             );
             jawOpen = Mathf.Clamp(jawOpen, 0f, 1f);
-            float num2 = 5f;
-            Vector2 vector = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
-            vector = Vector2.Lerp(vector, Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker), 0.2f);
+            float prevRad = 5f;
+            Vector2 prevPos = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
+            prevPos = Vector2.Lerp(prevPos, Vector2.Lerp(self.head.lastPos, self.head.pos, timeStacker), 0.2f);
             float breathFac = (Mathf.Sin(Mathf.Lerp(self.lastBreath, self.breath, timeStacker) * Mathf.PI * 2f) + 1f) * 0.5f * Mathf.Pow(1f - self.lizard.AI.runSpeed, 2f);
             
             for (int i = self.SpriteBodyCirclesStart; i < self.SpriteBodyCirclesEnd - 1; i++)
             {
                 // Body circles 0..1 use chunk 1 for radius and later ones chunk 2; even circles
                 // average with the chunk before.
-                int num4 = (i >= 2) ? 2 : 1;
-                Vector2 vector2 = self.BodyPosition(i, timeStacker);
+                int radChunk = (i >= 2) ? 2 : 1;
+                Vector2 bodyPos = self.BodyPosition(i, timeStacker);
                 if (self.lizard.animation == Lizard.Animation.ThreatSpotted || self.lizard.animation == Lizard.Animation.ThreatReSpotted)
                 {
-                    vector2 += Custom.DegToVec(Random.value * 360f) * Random.value * 2f;
+                    bodyPos += Custom.DegToVec(Random.value * 360f) * Random.value * 2f;
                 }
-                float num5 = self.BodyChunkDisplayRad(num4);
+                float bodyRad = self.BodyChunkDisplayRad(radChunk);
                 if (i % 2 == 0)
                 {
-                    num5 = (num5 + self.BodyChunkDisplayRad(num4 - 1)) / 2f;
+                    bodyRad = (bodyRad + self.BodyChunkDisplayRad(radChunk - 1)) / 2f;
                 }
                 // Breathing swells the front circles more, by (3 - i) * 10% at full breath, and
                 // circle 0 by half that.
-                num5 *= 1f + breathFac * (3 - i) * 0.1f * ((i == 0) ? 0.5f : 1f);
-                num5 *= self.iVars.fatness;
-                Vector2 normalized = (vector - vector2).normalized;
-                Vector2 a = Custom.PerpendicularVector(normalized);
-                float num6 = Vector2.Distance(vector2, vector);
-                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4, vector2 + normalized * num6 - a * num2 - camPos);
-                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4 + 1, vector2 + normalized * num6 + a * num2 - camPos);
-                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4 + 2, vector2 - a * num5 - camPos);
-                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4 + 3, vector2 + a * num5 - camPos);
-                num2 = num5;
-                vector = vector2;
-                sLeaser.sprites[i].scale = num5 / 10f;
-                sLeaser.sprites[i].x = vector2.x - camPos.x;
-                sLeaser.sprites[i].y = vector2.y - camPos.y;
+                bodyRad *= 1f + breathFac * (3 - i) * 0.1f * ((i == 0) ? 0.5f : 1f);
+                bodyRad *= self.iVars.fatness;
+                Vector2 direction = (prevPos - bodyPos).normalized;
+                Vector2 perpendicularVector = Custom.PerpendicularVector(direction);
+                float distance = Vector2.Distance(bodyPos, prevPos);
+                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4, bodyPos + direction * distance - perpendicularVector * prevRad - camPos);
+                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4 + 1, bodyPos + direction * distance + perpendicularVector * prevRad - camPos);
+                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4 + 2, bodyPos - perpendicularVector * bodyRad - camPos);
+                (sLeaser.sprites[self.SpriteBodyMesh] as TriangleMesh).MoveVertice(i * 4 + 3, bodyPos + perpendicularVector * bodyRad - camPos);
+                prevRad = bodyRad;
+                prevPos = bodyPos;
+                sLeaser.sprites[i].scale = bodyRad / 10f;
+                sLeaser.sprites[i].x = bodyPos.x - camPos.x;
+                sLeaser.sprites[i].y = bodyPos.y - camPos.y;
             }
             
             int limbSpriteColorOffset = self.SpriteLimbsColorStart - self.SpriteLimbsStart;
@@ -1402,27 +1402,27 @@ namespace LizardCustomizer
                 }
             }
             
-            vector = Vector2.Lerp(self.drawPositions[2, 1], self.drawPositions[2, 0], timeStacker);
-            num2 = self.BodyChunkDisplayRad(2) * self.iVars.fatness;
+            prevPos = Vector2.Lerp(self.drawPositions[2, 1], self.drawPositions[2, 0], timeStacker);
+            prevRad = self.BodyChunkDisplayRad(2) * self.iVars.fatness;
             for (int j = 0; j < self.tail.Length; j++)
             {
-                Vector2 vector5 = Vector2.Lerp(self.tail[j].lastPos, self.tail[j].pos, timeStacker);
-                Vector2 normalized2 = (vector5 - vector).normalized;
-                Vector2 perpendicularVector = Custom.PerpendicularVector(normalized2);
-                float d = Vector2.Distance(vector5, vector) / 5f;
-                (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4, vector - perpendicularVector * (num2 + self.tail[j].StretchedRad) * 0.5f * self.iVars.fatness * self.iVars.tailFatness + normalized2 * d - camPos);
-                (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 1, vector + perpendicularVector * (num2 + self.tail[j].StretchedRad) * 0.5f * self.iVars.fatness * self.iVars.tailFatness + normalized2 * d - camPos);
+                Vector2 tailPos = Vector2.Lerp(self.tail[j].lastPos, self.tail[j].pos, timeStacker);
+                Vector2 direction = (tailPos - prevPos).normalized;
+                Vector2 perpendicularVector = Custom.PerpendicularVector(direction);
+                float d = Vector2.Distance(tailPos, prevPos) / 5f;
+                (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4, prevPos - perpendicularVector * (prevRad + self.tail[j].StretchedRad) * 0.5f * self.iVars.fatness * self.iVars.tailFatness + direction * d - camPos);
+                (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 1, prevPos + perpendicularVector * (prevRad + self.tail[j].StretchedRad) * 0.5f * self.iVars.fatness * self.iVars.tailFatness + direction * d - camPos);
                 if (j < self.tail.Length - 1)
                 {
-                    (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 2, vector5 - perpendicularVector * self.tail[j].StretchedRad * self.iVars.fatness * self.iVars.tailFatness - normalized2 * d - camPos);
-                    (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 3, vector5 + perpendicularVector * self.tail[j].StretchedRad * self.iVars.fatness * self.iVars.tailFatness - normalized2 * d - camPos);
+                    (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 2, tailPos - perpendicularVector * self.tail[j].StretchedRad * self.iVars.fatness * self.iVars.tailFatness - direction * d - camPos);
+                    (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 3, tailPos + perpendicularVector * self.tail[j].StretchedRad * self.iVars.fatness * self.iVars.tailFatness - direction * d - camPos);
                 }
                 else
                 {
-                    (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 2, vector5 - camPos);
+                    (sLeaser.sprites[self.SpriteTail] as TriangleMesh).MoveVertice(j * 4 + 2, tailPos - camPos);
                 }
-                num2 = self.tail[j].StretchedRad * self.iVars.fatness * self.iVars.tailFatness;
-                vector = vector5;
+                prevRad = self.tail[j].StretchedRad * self.iVars.fatness * self.iVars.tailFatness;
+                prevPos = tailPos;
             }
 
             
@@ -1462,7 +1462,7 @@ namespace LizardCustomizer
                 sLeaser.sprites[k].scaleY = self.lizard.lizardParams.headSize * self.iVars.headSize;
             }
             // Depth rotation 0 picks head frame 3, and full rotation gives 3 - 3 = 0.
-            int num11 = 3 - (int)(Mathf.Abs(depthRot) * 3.9f);
+            int headFrame = 3 - (int)(Mathf.Abs(depthRot) * 3.9f);
             string newJsonElementName0 = null;
             string newJsonElementName1 = null;
             string newJsonElementName2 = null;
@@ -1471,54 +1471,54 @@ namespace LizardCustomizer
             // the stock one.
             if (DataManager.defaultConfig[index].hasAtlas)
             {
-                newJsonElementName0 = "LC" + DataManager.defaultConfig[index].templateName + "Jaw" + num11.ToString();
+                newJsonElementName0 = "LC" + DataManager.defaultConfig[index].templateName + "Jaw" + headFrame.ToString();
                 if (Futile.atlasManager.DoesContainElementWithName(newJsonElementName0))
                     (sLeaser.sprites[self.SpriteHeadStart] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName(newJsonElementName0);
                 else
-                    (sLeaser.sprites[self.SpriteHeadStart] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardJaw" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[0]);
+                    (sLeaser.sprites[self.SpriteHeadStart] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardJaw" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[0]);
                 
-                newJsonElementName1 = "LC" + DataManager.defaultConfig[index].templateName + "LowerTeeth" + num11.ToString();
+                newJsonElementName1 = "LC" + DataManager.defaultConfig[index].templateName + "LowerTeeth" + headFrame.ToString();
                 if (Futile.atlasManager.DoesContainElementWithName(newJsonElementName1))
                     (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName(newJsonElementName1);
                 else
-                    (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardLowerTeeth" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[1]);
+                    (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardLowerTeeth" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[1]);
                 
-                newJsonElementName2 = "LC" + DataManager.defaultConfig[index].templateName + "UpperTeeth" + num11.ToString();
+                newJsonElementName2 = "LC" + DataManager.defaultConfig[index].templateName + "UpperTeeth" + headFrame.ToString();
                 if (Futile.atlasManager.DoesContainElementWithName(newJsonElementName2))
                     (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName(newJsonElementName2);
                 else
-                    (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardUpperTeeth" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[2]);
+                    (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardUpperTeeth" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[2]);
                 
-                newJsonElementName2 = "LC" + DataManager.defaultConfig[index].templateName + "Head" + num11.ToString();
+                newJsonElementName2 = "LC" + DataManager.defaultConfig[index].templateName + "Head" + headFrame.ToString();
                 if (Futile.atlasManager.DoesContainElementWithName(newJsonElementName2))
                 {
                     (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName(newJsonElementName2);
                     headLoaded = true;
                 }
                 else
-                    (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[3]);
+                    (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[3]);
 
-                newJsonElementName2 = "LC" + DataManager.defaultConfig[index].templateName + "Eyes" + num11.ToString();
+                newJsonElementName2 = "LC" + DataManager.defaultConfig[index].templateName + "Eyes" + headFrame.ToString();
                 if (Futile.atlasManager.DoesContainElementWithName(newJsonElementName2))
                     (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName(newJsonElementName2);
                 else
-                    (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardEyes" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[4]);
+                    (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardEyes" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[4]);
             }
             else
             {
-                (sLeaser.sprites[self.SpriteHeadStart] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardJaw" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[0]);
-                (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardLowerTeeth" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[1]);
-                (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardUpperTeeth" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[2]);
-                (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[3]);
-                (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardEyes" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[4]);
+                (sLeaser.sprites[self.SpriteHeadStart] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardJaw" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[0]);
+                (sLeaser.sprites[self.SpriteHeadStart + 1] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardLowerTeeth" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[1]);
+                (sLeaser.sprites[self.SpriteHeadStart + 2] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardUpperTeeth" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[2]);
+                (sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[3]);
+                (sLeaser.sprites[self.SpriteHeadStart + 4] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardEyes" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[4]);
             }
 
             // If no custom head was found, overrideHeadGraphic when set takes the place of the
             // breed head.
             if (!headLoaded)
             {
-                if (self.overrideHeadGraphic >= 0) {(sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + num11.ToString() + "." + self.overrideHeadGraphic.ToString());}
-                else {(sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + num11.ToString() + "." + self.lizard.lizardParams.headGraphics[3].ToString());}
+                if (self.overrideHeadGraphic >= 0) {(sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + headFrame.ToString() + "." + self.overrideHeadGraphic.ToString());}
+                else {(sLeaser.sprites[self.SpriteHeadStart + 3] as FFacetElementNode).element = Futile.atlasManager.GetElementWithName("LizardHead" + headFrame.ToString() + "." + self.lizard.lizardParams.headGraphics[3].ToString());}
             }
 
             
@@ -1529,9 +1529,9 @@ namespace LizardCustomizer
                 sLeaser.sprites[self.SpriteHeadStart + 2].color = self.HeadColor(timeStacker);
                 if (DataManager.configged[index].camo)
                 {
-                    Color color2 = self.DynamicBodyColor(0f);
-                    sLeaser.sprites[self.SpriteHeadStart].color = color2;
-                    sLeaser.sprites[self.SpriteHeadStart + 3].color = color2;
+                    Color camoBodyColor = self.DynamicBodyColor(0f);
+                    sLeaser.sprites[self.SpriteHeadStart].color = camoBodyColor;
+                    sLeaser.sprites[self.SpriteHeadStart + 3].color = camoBodyColor;
                 }
             }
             else
@@ -1550,36 +1550,36 @@ namespace LizardCustomizer
                 {
                     sLeaser.sprites[self.SpriteTongueStart + 1].isVisible = true;
                     sLeaser.sprites[self.SpriteTongueStart].isVisible = true;
-                    Vector2 vector8 = Vector2.Lerp(self.lizard.tongue.graphPos[1], self.lizard.tongue.graphPos[0], timeStacker);
-                    Vector2 vector9 = Vector2.Lerp(self.tongue[self.tongue.Length - 2].lastPos, self.tongue[self.tongue.Length - 2].pos, timeStacker);
-                    sLeaser.sprites[self.SpriteTongueStart + 1].x = vector8.x - camPos.x;
-                    sLeaser.sprites[self.SpriteTongueStart + 1].y = vector8.y - camPos.y;
-                    sLeaser.sprites[self.SpriteTongueStart + 1].rotation = Custom.AimFromOneVectorToAnother(vector8, vector9);
+                    Vector2 tipPos = Vector2.Lerp(self.lizard.tongue.graphPos[1], self.lizard.tongue.graphPos[0], timeStacker);
+                    Vector2 beforeTipPos = Vector2.Lerp(self.tongue[self.tongue.Length - 2].lastPos, self.tongue[self.tongue.Length - 2].pos, timeStacker);
+                    sLeaser.sprites[self.SpriteTongueStart + 1].x = tipPos.x - camPos.x;
+                    sLeaser.sprites[self.SpriteTongueStart + 1].y = tipPos.y - camPos.y;
+                    sLeaser.sprites[self.SpriteTongueStart + 1].rotation = Custom.AimFromOneVectorToAnother(tipPos, beforeTipPos);
                     // Tongue type 3 draws a thinner tip, 0.2 wide against 0.25.
                     sLeaser.sprites[self.SpriteTongueStart + 1].scaleX = 0.05f * (DataManager.configged[index].tongueType == 3 ? 4 : 5);
-                    sLeaser.sprites[self.SpriteTongueStart + 1].scaleY = 0.05f * Vector2.Distance(vector8, vector9);
-                    vector = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
-                    num2 = 8f;
+                    sLeaser.sprites[self.SpriteTongueStart + 1].scaleY = 0.05f * Vector2.Distance(tipPos, beforeTipPos);
+                    prevPos = Vector2.Lerp(self.drawPositions[0, 1], self.drawPositions[0, 0], timeStacker);
+                    prevRad = 8f;
                     for (int l = 0; l < self.tongue.Length; l++)
                     {
-                        Vector2 vector10 = Vector2.Lerp(self.tongue[l].lastPos, self.tongue[l].pos, timeStacker);
-                        Vector2 normalized4 = (vector10 - vector).normalized;
-                        Vector2 perpendicularVector = Custom.PerpendicularVector(normalized4);
-                        float d = Vector2.Distance(vector10, vector) / 5f;
+                        Vector2 tonguePos = Vector2.Lerp(self.tongue[l].lastPos, self.tongue[l].pos, timeStacker);
+                        Vector2 direction = (tonguePos - prevPos).normalized;
+                        Vector2 perpendicularVector = Custom.PerpendicularVector(direction);
+                        float d = Vector2.Distance(tonguePos, prevPos) / 5f;
                         float rad2 = self.tongue[l].rad;
-                        (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4, vector - perpendicularVector * (num2 + rad2) * 0.5f + normalized4 * d - camPos);
-                        (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 1, vector + perpendicularVector * (num2 + rad2) * 0.5f + normalized4 * d - camPos);
+                        (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4, prevPos - perpendicularVector * (prevRad + rad2) * 0.5f + direction * d - camPos);
+                        (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 1, prevPos + perpendicularVector * (prevRad + rad2) * 0.5f + direction * d - camPos);
                         if (l < self.tongue.Length - 1)
                         {
-                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 2, vector10 - perpendicularVector * rad2 - normalized4 * d - camPos);
-                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 3, vector10 + perpendicularVector * rad2 - normalized4 * d - camPos);
+                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 2, tonguePos - perpendicularVector * rad2 - direction * d - camPos);
+                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 3, tonguePos + perpendicularVector * rad2 - direction * d - camPos);
                         }
                         else
                         {
-                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 2, vector10 - camPos);
+                            (sLeaser.sprites[self.SpriteTongueStart] as TriangleMesh).MoveVertice(l * 4 + 2, tonguePos - camPos);
                         }
-                        num2 = rad2;
-                        vector = vector10;
+                        prevRad = rad2;
+                        prevPos = tonguePos;
                     }
                     if (DataManager.configged[index].skinType == 3)
                     {
@@ -1624,17 +1624,17 @@ namespace LizardCustomizer
                         
                         if (self.creatureLooker.lookCreature != null && self.creatureLooker.lookCreature.VisualContact && self.creatureLooker.lookCreature.representedCreature.realizedCreature != null)
                         {
-                            for (int num20 = 0; num20 < self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks.Length; num20++)
+                            for (int chunk = 0; chunk < self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks.Length; chunk++)
                             {
                                 float hitTime = Custom.CirclesCollisionTime(
                                     headPos.x, 
                                     headPos.y, 
-                                    self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].pos.x, 
-                                    self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].pos.y, 
+                                    self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[chunk].pos.x, 
+                                    self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[chunk].pos.y, 
                                     beamEnd.x - headPos.x, 
                                     beamEnd.y - headPos.y, 
                                     0f, 
-                                    self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[num20].rad
+                                    self.creatureLooker.lookCreature.representedCreature.realizedCreature.bodyChunks[chunk].rad
                                 );
                                 if (hitTime > 0f && hitTime < 1f)
                                 {
