@@ -14,8 +14,6 @@ using static LizardBreeds;
 using MonoMod.RuntimeDetour.HookGen;
 using static WormGrass;
 
-using fUI = Menu.Remix.MixedUI;
-
 namespace LizardCustomizer;
 
 public static class NewLizards
